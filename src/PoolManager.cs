@@ -1,0 +1,11 @@
+using LorvaTor;
+
+using UnityEngine;
+
+/// <summary>
+/// Overriding PoolManagerBase functions  
+/// </summary>
+public class PoolManager : PoolManagerBase
+{
+  
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using Sirenix.OdinInspector;
+using Sirenix.Serialization;
+using Sirenix.Utilities;
+using UnityEngine.SceneManagement;
+
+namespace Sirenix.OdinInspector
+{
+	/// <summary>
+	/// A NetworkBehaviour base that also runs Odin serialization. Fields Unity cannot serialize are
+	/// stored in serializationData.
+	/// </summary>
+	[ShowOdinSerializedPropertiesInInspector]
+	public abstract class SerializedNetworkBehaviour : UnityEngine.Networking.NetworkBehaviour, UnityEngine.ISerializationCallbackReceiver, ISupportsPrefabSerialization
+	{
+		[UnityEngine.SerializeField, HideInInspector]
+		private SerializationData serializationData;
+
+		SerializationData ISupportsPrefabSerialization.SerializationData
+		{
+			get { return this.serializationData; }
+			set { this.serializationData = value; }
+		}
+
+		void UnityEngine.ISerializationCallbackReceiver.OnAfterDeserialize()
+		{
+			// Odin restores the fields first, so an override of OnAfterDeserialize sees the loaded
+			// values.
+			UnitySerializationUtility.DeserializeUnityObject((UnityEngine.Object)this, ref this.serializationData);
+			this.OnAfterDeserialize();
+		}
+
+		void UnityEngine.ISerializationCallbackReceiver.OnBeforeSerialize()
+		{
+			// Odin writes the data before the hook runs, so changes made in an OnBeforeSerialize
+			// override are not included in this pass.
+			UnitySerializationUtility.SerializeUnityObject((UnityEngine.Object)this, ref this.serializationData);
+			this.OnBeforeSerialize();
+		}
+
+		protected virtual void OnAfterDeserialize()
+		{
+		}
+
+		protected virtual void OnBeforeSerialize()
+		{
+		}
+	}
+}

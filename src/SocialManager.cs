@@ -1,0 +1,10 @@
+using LorvaTor;
+
+using UnityEngine;
+
+/// <summary>
+/// Overriding SocialManagerBase functions
+/// </summary>
+public class SocialManager : SocialManagerBase
+{
+}
