@@ -81,7 +81,9 @@ public class CameraManager : LifeCycleAttacher, IFixedUpdateEvents, ICoreLoopEve
 
     public void SwitchTopState()
     {
-        if (GameManager.GameState != eGameState.Playing)
+        // Switches only while the ball rests and waits for its shot, when the Camera Button is
+        // interactable.
+        if (GameManager.GameState != eGameState.Idle)
             return;
 
         // Toggled first so the fixed update call below and SetTopCamera already see the new state.

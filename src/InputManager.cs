@@ -108,8 +108,8 @@ public class InputManager : InputManagerBase
     {
         base.OnMouse_Hold(i_ObjectClicked);
 
-        // Outside play the drag vector is left as it was.
-        if (GameManager.GameState != Fields.GameField.GameFieldState.Playing)
+        // Outside aiming (the Idle state PlayBall requires) the drag vector is left as it was.
+        if (GameManager.GameState != eGameState.Idle)
             return;
 
         m_DummyVector3 = Utils.ScreenToUISpace(HUDManager.HUDRefs.CameraBasedCanvas, Input.mousePosition);

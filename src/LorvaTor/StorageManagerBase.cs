@@ -8,7 +8,7 @@ namespace LorvaTor
 	/// Keeps StorageData in one Easy Save file. The file handle is static, so every instance shares
 	/// it. Data is saved at loop end, on focus loss, on pause and on quit.
 	/// </summary>
-	public class StorageManagerBase : LifeCycleAttacher, IGameLoopEvents, IStorageEvents
+	public class StorageManagerBase : LifeCycleAttacher, IGameLoopEvents, IStorageEvents, IInitializationEvents, ICoreLoopEvents, IUpdateEvents
 	{
 		private const string s_FileName = "SavedGame.es3";
 		private static ES3File s_file;

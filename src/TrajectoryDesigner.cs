@@ -6,7 +6,7 @@ using UnityEngine;
 /// Works out the aimed shot from the drag and places the child dots along the simulated curved
 /// path.
 /// </summary>
-public class TrajectoryDesignerV1 : LifeCycleAttacher, IUpdateEvents
+public class TrajectoryDesigner : LifeCycleAttacher, IUpdateEvents
 {
 	public float OverallMultiplier = 1;
 	public float ForwardMultiplier = 1;
@@ -21,10 +21,13 @@ public class TrajectoryDesignerV1 : LifeCycleAttacher, IUpdateEvents
 	public Transform DotsParent;
 	public float SizeMultiplier = 1;
 
-	private float m_CurrCurveMultiplier;
+	public float m_CurrCurveMultiplier;
 	private List<Transform> m_DotChildren = new List<Transform>();
 	private List<Vector3> CalculatedTrajectoryPos = new List<Vector3>();
-	private Vector3 m_DirectionTest;
+	/// <summary>
+	/// The shot the trajectory simulates; the ball is played with it.
+	/// </summary>
+	public Vector3 m_Direction;
 
 	[Header("Dots")]
 	public int InitDistance = 0;//changed the amount of the dots to do not use the dots near the field
@@ -63,27 +66,34 @@ public class TrajectoryDesignerV1 : LifeCycleAttacher, IUpdateEvents
 	private Vector3 initVel;
 	private Vector3 Vel;
 
+	/// <summary>
+	/// Designs only while the ball waits for its shot (the Idle state GameManager.PlayBall
+	/// requires), so the shot's direction and curve stay as they were while the ball rolls.
+	/// </summary>
 	public virtual void OnUpdate_Update()
 	{
+		if (GameManager.GameState != eGameState.Idle)
+			return;
+
 		DotsParent.gameObject.SetActive(true);
 
-		initVel = m_DirectionTest * 0.1f;
-		m_DirectionTest = InputManager.GetDraggedVector();
+		initVel = m_Direction * 0.1f;
+		m_Direction = InputManager.GetDraggedVector();
 
 		// Only a backward pull shoots. A forward drag gives a zero direction, and a zero vector
 		// gives angle 0, so there is no curve.
-		if (m_DirectionTest.z > 0)
+		if (m_Direction.z > 0)
 		{
-			m_DirectionTest = Vector3.zero;
+			m_Direction = Vector3.zero;
 		}
 		else
 		{
-			m_DirectionTest.Set(m_DirectionTest.x, 0, Mathf.Abs(m_DirectionTest.z));
+			m_Direction.Set(m_Direction.x, 0, Mathf.Abs(m_Direction.z));
 		}
 		// The sideways part is mirrored so the shot goes opposite to the drag, like a slingshot.
-		m_DirectionTest.Set(-m_DirectionTest.x, 0, m_DirectionTest.z);
+		m_Direction.Set(-m_Direction.x, 0, m_Direction.z);
 
-		m_DummyFloat = Vector3.Angle(Vector3.forward, m_DirectionTest.normalized);
+		m_DummyFloat = Vector3.Angle(Vector3.forward, m_Direction.normalized);
 
 		if (m_DummyFloat > 45)
 		{
@@ -98,8 +108,8 @@ public class TrajectoryDesignerV1 : LifeCycleAttacher, IUpdateEvents
 
 		// Forward speed becomes the full drag length, so wide drags still travel forward. For
 		// example, (3, 0, 4) becomes (3, 0, 5).
-		m_DirectionTest.Set(m_DirectionTest.x, 0, m_DirectionTest.magnitude * ForwardMultiplier);
-		m_DirectionTest *= OverallMultiplier;
+		m_Direction.Set(m_Direction.x, 0, m_Direction.magnitude * ForwardMultiplier);
+		m_Direction *= OverallMultiplier;
 
 		CalculateTrajectory();
 		DrawTrajectory(DotsAmount, DotsOffset);
@@ -117,7 +127,7 @@ public class TrajectoryDesignerV1 : LifeCycleAttacher, IUpdateEvents
 		CalculatedTrajectoryPos.Clear();
 
 		initPos = transform.position;
-		Vel = m_DirectionTest * 0.1f;
+		Vel = m_Direction * 0.1f;
 		CalculatedTrajectoryPos.Add(initPos);
 
 		// Steps with fixedDeltaTime and a sideways push against x, matching the per-physics-step
@@ -125,7 +135,7 @@ public class TrajectoryDesignerV1 : LifeCycleAttacher, IUpdateEvents
 		for (int i = 1; i < TrajectoryPoints; i++)
 		{
 			CalculatedTrajectoryPos.Add(CalculatedTrajectoryPos[i - 1] + (Vel * Time.fixedDeltaTime));
-			Vel += Vector3.right * -m_DirectionTest.x * 0.1f * m_CurrCurveMultiplier * Time.fixedDeltaTime * TrajectoryErrorCompensation;
+			Vel += Vector3.right * -m_Direction.x * 0.1f * m_CurrCurveMultiplier * Time.fixedDeltaTime * TrajectoryErrorCompensation;
 		}
 	}
 
@@ -158,6 +168,30 @@ public class TrajectoryDesignerV1 : LifeCycleAttacher, IUpdateEvents
 				break;
 			}
 		}
+	}
+
+	/// <summary>
+	/// Where the last shown dot lies; the ball stops curving when it gets close to it.
+	/// </summary>
+	public Vector3 LastDotPosition
+	{
+		get { return m_DotChildren[Mathf.Min(DotsAmount, m_DotChildren.Count) - 1].position; }
+	}
+
+	public void HideDots()
+	{
+		DotsParent.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Back to an empty aim at the ball, for a new field.
+	/// </summary>
+	public void OnReset()
+	{
+		transform.position = GameManager.Refs.Ball.transform.position;
+		m_Direction = Vector3.zero;
+		m_CurrCurveMultiplier = 0;
+		Init();
 	}
 
 	private void OnDrawGizmos()

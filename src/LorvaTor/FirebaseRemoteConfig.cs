@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using Firebase.Extensions;
+using UnityEngine;
+
+namespace LorvaTor
+{
+    /// <summary>
+    /// The game's Firebase Remote Config keys. Each key is the name of its field (via nameof), and
+    /// the field's initializer is its default, the value that holds until a fetch succeeds and for
+    /// every key the server leaves out.
+    /// </summary>
+    [Serializable]
+    public class FirebaseRemoteConfig
+    {
+        #region Settings
+        public bool IsDeveloperMode = false;
+        /// <summary>
+        /// How long a fetched config stays cached before a fetch asks the server again.
+        /// </summary>
+        public int FetchTimeSpanHours = 12;
+        #endregion
+
+        #region Ads
+        public bool IsAdsEnabled = true;
+        public bool IsAdsDebugEnabled = false;
+        public bool IsBannerEnabled = true;
+        public bool IsInterstitialEnabled = true;
+        /// <summary>
+        /// Shows the first interstitial that loads, if it loads within
+        /// InterstitalSessionStartEnabledSecondsAllowed seconds of the app start.
+        /// </summary>
+        public bool InterstitalSessionStartEnabled = false;
+        public int InterstitalSessionStartEnabledSecondsAllowed = 10;
+        /// <summary>
+        /// An interstitial every Nth game over of a session; 0 or less never.
+        /// </summary>
+        public int InterstitialGameOverCounter = 3;
+        public int TotalInterstitialsPerDay = 50;
+        public bool IsRewardVideosEnabled = true;
+        /// <summary>
+        /// Whether a lost game may offer a continue, which is paid with a reward video.
+        /// </summary>
+        public bool IsRewardVideosActive = true;
+        public int TotalRewardVideosPerDay = 50;
+        public int MaxContinueAmount = 1;
+        #endregion
+
+        #region Game
+        /// <summary>
+        /// "Straight" or "Curved": a curved shot bends with a sideways pull.
+        /// </summary>
+        public string InputType = "Straight";
+        public bool BallShouldBounce = false;
+        /// <summary>
+        /// A bonus field comes after every this many fields; a divisor, so above 0.
+        /// </summary>
+        public int BonusFieldEveryXWins = 5;
+        /// <summary>
+        /// Comma list of 1-based field numbers, e.g. "2,1,3"; empty keeps the scene order.
+        /// </summary>
+        public string LevelsOrder = "";
+        public bool ShowAfterGameLaunch = false;
+        public int RestartsUntilHighScoreScreen = 5;
+        public bool IsDebugMenuEnabled = true;
+        public bool ShowUDIDDebug = false;
+        #endregion
+
+        #region Firebase
+        /// <summary>
+        /// Hands every key with its current value to Firebase as the default, so a key missing on
+        /// the server reads back unchanged.
+        /// </summary>
+        public void SetDefaults()
+        {
+            Firebase.RemoteConfig.FirebaseRemoteConfig.Settings = new Firebase.RemoteConfig.ConfigSettings { IsDeveloperMode = IsDeveloperMode };
+            Firebase.RemoteConfig.FirebaseRemoteConfig.SetDefaults(new Dictionary<string, object>
+            {
+                { nameof(IsAdsEnabled), IsAdsEnabled },
+                { nameof(IsAdsDebugEnabled), IsAdsDebugEnabled },
+                { nameof(IsBannerEnabled), IsBannerEnabled },
+                { nameof(IsInterstitialEnabled), IsInterstitialEnabled },
+                { nameof(InterstitalSessionStartEnabled), InterstitalSessionStartEnabled },
+                { nameof(InterstitalSessionStartEnabledSecondsAllowed), InterstitalSessionStartEnabledSecondsAllowed },
+                { nameof(InterstitialGameOverCounter), InterstitialGameOverCounter },
+                { nameof(TotalInterstitialsPerDay), TotalInterstitialsPerDay },
+                { nameof(IsRewardVideosEnabled), IsRewardVideosEnabled },
+                { nameof(IsRewardVideosActive), IsRewardVideosActive },
+                { nameof(TotalRewardVideosPerDay), TotalRewardVideosPerDay },
+                { nameof(MaxContinueAmount), MaxContinueAmount },
+                { nameof(InputType), InputType },
+                { nameof(BallShouldBounce), BallShouldBounce },
+                { nameof(BonusFieldEveryXWins), BonusFieldEveryXWins },
+                { nameof(LevelsOrder), LevelsOrder },
+                { nameof(ShowAfterGameLaunch), ShowAfterGameLaunch },
+                { nameof(RestartsUntilHighScoreScreen), RestartsUntilHighScoreScreen },
+                { nameof(IsDebugMenuEnabled), IsDebugMenuEnabled },
+                { nameof(ShowUDIDDebug), ShowUDIDDebug }
+            });
+        }
+
+        /// <summary>
+        /// Fetches (from cache when younger than FetchTimeSpanHours), activates and reads every key
+        /// back, then calls i_OnFetched on the main thread: true after a fetch, false when it failed
+        /// and the fields kept their values.
+        /// </summary>
+        public void Fetch(Action<bool> i_OnFetched)
+        {
+            Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.FromHours(FetchTimeSpanHours)).ContinueWithOnMainThread(i_Task =>
+            {
+                bool l_IsFetched = !i_Task.IsFaulted && !i_Task.IsCanceled;
+                if (l_IsFetched)
+                {
+                    Firebase.RemoteConfig.FirebaseRemoteConfig.ActivateFetched();
+                    readValues();
+                }
+                else
+                {
+                    Debug.LogWarningFormat("FirebaseRemoteConfig: fetch failed, defaults kept. {0}", i_Task.Exception?.GetBaseException().Message);
+                }
+
+                i_OnFetched.InvokeSafe(l_IsFetched);
+            });
+        }
+
+        private void readValues()
+        {
+            IsAdsEnabled = getBool(nameof(IsAdsEnabled));
+            IsAdsDebugEnabled = getBool(nameof(IsAdsDebugEnabled));
+            IsBannerEnabled = getBool(nameof(IsBannerEnabled));
+            IsInterstitialEnabled = getBool(nameof(IsInterstitialEnabled));
+            InterstitalSessionStartEnabled = getBool(nameof(InterstitalSessionStartEnabled));
+            InterstitalSessionStartEnabledSecondsAllowed = getInt(nameof(InterstitalSessionStartEnabledSecondsAllowed));
+            InterstitialGameOverCounter = getInt(nameof(InterstitialGameOverCounter));
+            TotalInterstitialsPerDay = getInt(nameof(TotalInterstitialsPerDay));
+            IsRewardVideosEnabled = getBool(nameof(IsRewardVideosEnabled));
+            IsRewardVideosActive = getBool(nameof(IsRewardVideosActive));
+            TotalRewardVideosPerDay = getInt(nameof(TotalRewardVideosPerDay));
+            MaxContinueAmount = getInt(nameof(MaxContinueAmount));
+            InputType = getString(nameof(InputType));
+            BallShouldBounce = getBool(nameof(BallShouldBounce));
+            BonusFieldEveryXWins = getInt(nameof(BonusFieldEveryXWins));
+            LevelsOrder = getString(nameof(LevelsOrder));
+            ShowAfterGameLaunch = getBool(nameof(ShowAfterGameLaunch));
+            RestartsUntilHighScoreScreen = getInt(nameof(RestartsUntilHighScoreScreen));
+            IsDebugMenuEnabled = getBool(nameof(IsDebugMenuEnabled));
+            ShowUDIDDebug = getBool(nameof(ShowUDIDDebug));
+        }
+
+        private static bool getBool(string i_Key) => Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(i_Key).BooleanValue;
+
+        private static int getInt(string i_Key) => (int)Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(i_Key).LongValue;
+
+        private static string getString(string i_Key) => Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(i_Key).StringValue;
+        #endregion
+    }
+}

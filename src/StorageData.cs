@@ -1,0 +1,26 @@
+using System;
+using Sirenix.OdinInspector;
+using Sirenix.Serialization;
+using UnityEngine;
+
+/// <summary>
+/// The game's saved data: StorageDataBase plus the tutorial and diamond-screen flags.
+/// </summary>
+[Serializable]
+public class StorageData : StorageDataBase
+{
+    private bool m_HasSeenTutorial = false;
+    private bool m_NeverShowDiamondScreen = false;
+
+    /// <summary>
+    /// Set once the camera tutorials are done; no tutorial shows after that.
+    /// </summary>
+    [SerializeField, OdinSerialize, ShowInInspector, BoxGroup("Game Loop")]
+    public bool HasSeenTutorial { get { return m_HasSeenTutorial; } set { SetValue(ref m_HasSeenTutorial, value); } }
+
+    /// <summary>
+    /// The player's choice to finish holes without the diamond screen, even with diamonds left.
+    /// </summary>
+    [SerializeField, OdinSerialize, ShowInInspector, BoxGroup("Game Loop")]
+    public bool NeverShowDiamondScreen { get { return m_NeverShowDiamondScreen; } set { SetValue(ref m_NeverShowDiamondScreen, value); } }
+}

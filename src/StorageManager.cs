@@ -1,0 +1,8 @@
+using LorvaTor;
+
+/// <summary>
+/// Overriding StorageManagerBase functions
+/// </summary>
+public class StorageManager : StorageManagerBase
+{
+}

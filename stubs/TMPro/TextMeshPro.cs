@@ -1,0 +1,9 @@
+// Stands in for TextMesh Pro (TMPro): the 3D text component, keeping its text.
+namespace TMPro
+{
+    /// <summary>A text shown in the world; only its string is kept (nothing is drawn).</summary>
+    public partial class TextMeshPro : UnityEngine.MonoBehaviour
+    {
+        public string text { get; set; }
+    }
+}

@@ -1,0 +1,86 @@
+// Stands in for Unity IAP (UnityEngine.Purchasing): products, the IAP button and a store that
+// answers every purchase as unpaid unless a test marked the product bought (StoreStandIn).
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace UnityEngine.Purchasing
+{
+    public enum PurchaseFailureReason
+    {
+        PurchasingUnavailable,
+        ExistingPurchasePending,
+        ProductUnavailable,
+        SignatureInvalid,
+        UserCancelled,
+        PaymentDeclined,
+        DuplicateTransaction,
+        Unknown
+    }
+
+    public partial class ProductDefinition
+    {
+        internal ProductDefinition(string id) { this.id = id; }
+
+        public string id { get; }
+    }
+
+    public partial class Product
+    {
+        internal Product(string id) { definition = new ProductDefinition(id); }
+
+        public ProductDefinition definition { get; }
+    }
+
+    /// <summary>The store stand-in: a product is paid for only when the test's own call marked it bought.</summary>
+    public static partial class StoreStandIn
+    {
+        static readonly HashSet<string> s_Bought = new HashSet<string>();
+
+        public static void MarkBought(string productId) => s_Bought.Add(productId);
+
+        internal static bool IsBought(string productId) => productId != null && s_Bought.Contains(productId);
+
+        internal static void ResetState() => s_Bought.Clear();
+    }
+
+    /// <summary>Buys its product when the Button on its object is clicked; the store answers at the next main-thread point of a frame.</summary>
+    public partial class IAPButton : MonoBehaviour
+    {
+        [Serializable]
+        public partial class OnPurchaseCompletedEvent : UnityEvent<Product>
+        {
+        }
+
+        [Serializable]
+        public partial class OnPurchaseFailedEvent : UnityEvent<Product, PurchaseFailureReason>
+        {
+        }
+
+        public string productId;
+        public OnPurchaseCompletedEvent onPurchaseComplete = new OnPurchaseCompletedEvent();
+        public OnPurchaseFailedEvent onPurchaseFailed = new OnPurchaseFailedEvent();
+
+        void Start()
+        {
+            Button button = GetComponent<Button>();
+            if (button != null)
+                button.onClick.AddListener(PurchaseProduct);
+        }
+
+        public void PurchaseProduct()
+        {
+            Product product = new Product(productId);
+            bool bought = StoreStandIn.IsBought(productId);
+            Debug.Log("[Purchasing] Purchase " + productId + ": " + (bought ? "paid" : "not paid"));
+            Engine.Post(() =>
+            {
+                if (bought)
+                    onPurchaseComplete.Invoke(product);
+                else
+                    onPurchaseFailed.Invoke(product, PurchaseFailureReason.UserCancelled);
+            });
+        }
+    }
+}
