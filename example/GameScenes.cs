@@ -59,6 +59,11 @@ namespace Example
     ///   at (1, 2.2), elevator at (1, 3.4), flat hole at (0, 3), a Scaler decoration.
     /// Bonus "Field Bonus": 3 × 4 tiles, three diamonds (one on the middle line), flat hole at
     ///   (-1, 3), off the straight line.
+    /// Menus: each Screen_Continue1…3 has a game-loop event button (named "OnGame_Continue" once
+    /// awake, as ButtonBehaviour renames it); Screen_Debug (HUD "Debug Button") holds the event
+    /// buttons (ToggleFPS, OnGame_Continue, OnGame_OnGameOver, …); "Continue Button" on
+    /// Screen_GetTheDiamond and Screen_ContinueFromHighestLevel, "Restart Button" on
+    /// Screen_GameOver; "Test Suite Button", "Gift Button", "Remove Ads Button" on the menu canvas.
     /// </summary>
     public static class GameScenes
     {

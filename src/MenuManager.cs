@@ -8,7 +8,21 @@ using UnityEngine;
 public class MenuManager : MenuManagerBase
 {
     /// <summary>
-    /// Only a flag; nothing in this class sets or reads it.
+    /// True while the welcome screen shows; InputButton closes it on the first press.
     /// </summary>
     public bool WelcomeScreenIsOpen;
+
+    private const string k_WelcomeScreenName = "Screen_Welcome";
+
+    public override void OnMenu_ScreenOpenStart(MenuScreenBase i_MenuScreen)
+    {
+        base.OnMenu_ScreenOpenStart(i_MenuScreen);
+        if (i_MenuScreen.name == k_WelcomeScreenName) WelcomeScreenIsOpen = true;
+    }
+
+    public override void OnMenu_ScreenCloseStart(MenuScreenBase i_MenuScreen)
+    {
+        base.OnMenu_ScreenCloseStart(i_MenuScreen);
+        if (i_MenuScreen.name == k_WelcomeScreenName) WelcomeScreenIsOpen = false;
+    }
 }

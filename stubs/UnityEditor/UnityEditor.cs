@@ -2,7 +2,7 @@
 // editor runs here, so the namespace holds nothing the game can reach.
 namespace UnityEditor
 {
-    internal static class EditorNamespace
+    internal static partial class EditorNamespace
     {
     }
 }

@@ -71,13 +71,13 @@ namespace UnityEngine
     {
         internal const float k_FrameTime = 1f / 60f;
 
-        internal sealed class RegisteredScene
+        internal sealed partial class RegisteredScene
         {
             public string Name;
             public Action Build;
         }
 
-        internal sealed class SceneData
+        internal sealed partial class SceneData
         {
             public int Handle;
             public string Name;
@@ -85,7 +85,7 @@ namespace UnityEngine
             public bool IsLoaded;
         }
 
-        sealed class SceneOp
+        sealed partial class SceneOp
         {
             public bool Load;
             public string Name;
@@ -94,7 +94,7 @@ namespace UnityEngine
             public AsyncOperation Operation;
         }
 
-        sealed class InvokeEntry
+        sealed partial class InvokeEntry
         {
             public MonoBehaviour Owner;
             public string Name;
@@ -102,7 +102,7 @@ namespace UnityEngine
             public long Order;
         }
 
-        sealed class MainThreadContext : SynchronizationContext
+        sealed partial class MainThreadContext : SynchronizationContext
         {
             public override void Post(SendOrPostCallback d, object state) => s_Posts.Enqueue(() => d(state));
             public override void Send(SendOrPostCallback d, object state) => d(state);
@@ -597,7 +597,6 @@ namespace UnityEngine
         {
             if (obj == null)
                 return;
-            obj.m_DestroyQueued = true;
             s_DestroyQueue.Add(new KeyValuePair<Object, double>(obj, s_Time + Math.Max(0f, delay)));
         }
 

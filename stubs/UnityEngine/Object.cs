@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         string m_Name = string.Empty;
         internal bool m_Destroyed;
-        internal bool m_DestroyQueued;
 
         /// <summary>The name; a component's name is its GameObject's name.</summary>
         public string name
@@ -299,20 +298,11 @@ namespace UnityEngine
 
     public partial class WaitForSecondsRealtime : CustomYieldInstruction
     {
-        readonly float m_Seconds;
-        double m_Until = -1;
+        readonly double m_Until;
 
-        public WaitForSecondsRealtime(float time) { m_Seconds = time; }
+        public WaitForSecondsRealtime(float time) { m_Until = Engine.s_RealTime + time; }
 
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_Until < 0)
-                    m_Until = Engine.s_RealTime + m_Seconds;
-                return Engine.s_RealTime < m_Until;
-            }
-        }
+        public override bool keepWaiting => Engine.s_RealTime + 1e-7 < m_Until;
     }
 
     public sealed partial class WaitUntil : CustomYieldInstruction

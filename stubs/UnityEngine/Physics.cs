@@ -202,14 +202,14 @@ namespace UnityEngine
 
         #region Step
 
-        sealed class ContactInfo
+        sealed partial class ContactInfo
         {
             public Collider Sphere, Other;
             public Vector3 Point, Normal, Velocity;
         }
 
         /// <summary>A live collider with its body and world box, taken once per step.</summary>
-        sealed class Shape
+        sealed partial class Shape
         {
             public Collider Collider;
             public Rigidbody Body;

@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    internal static class Serializer
+    internal static partial class Serializer
     {
         const int k_MaxDepth = 7;
 
@@ -39,7 +39,7 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo field)
         {
-            if (field.IsInitOnly || field.IsLiteral || field.IsNotSerialized)
+            if (field.IsInitOnly || field.IsLiteral || field.IsDefined(typeof(NonSerializedAttribute), false))
                 return false;
             return field.IsPublic || field.IsDefined(typeof(SerializeField), true);
         }
@@ -60,7 +60,7 @@ namespace UnityEngine
         /// <summary>A concrete [Serializable] class of the project's (not the .NET library's, not a UnityEngine.Object, not a delegate).</summary>
         static bool IsSerializableClass(Type type) =>
             type.IsClass && !type.IsAbstract && !type.IsGenericTypeDefinition
-            && (type.Attributes & TypeAttributes.Serializable) != 0
+            && type.IsDefined(typeof(SerializableAttribute), false)
             && !(type.Namespace ?? string.Empty).StartsWith("System")
             && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type);
     }
