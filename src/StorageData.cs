@@ -9,14 +9,14 @@ using UnityEngine;
 [Serializable]
 public class StorageData : StorageDataBase
 {
-    private bool m_HasSeenTutorial = false;
     private bool m_NeverShowDiamondScreen = false;
 
     /// <summary>
-    /// Set once the camera tutorials are done; no tutorial shows after that.
+    /// Set once the camera tutorials are done; no tutorial shows after that. It is the tutorial's
+    /// one finished flag, IsTutorialFinished, that the gift also asks for.
     /// </summary>
-    [SerializeField, OdinSerialize, ShowInInspector, BoxGroup("Game Loop")]
-    public bool HasSeenTutorial { get { return m_HasSeenTutorial; } set { SetValue(ref m_HasSeenTutorial, value); } }
+    [ShowInInspector, BoxGroup("Game Loop")]
+    public bool HasSeenTutorial { get { return IsTutorialFinished; } set { IsTutorialFinished = value; } }
 
     /// <summary>
     /// The player's choice to finish holes without the diamond screen, even with diamonds left.
