@@ -141,7 +141,6 @@ public class GameManager : GameManagerBase
         // remain; with 3 and 5 the cap becomes 8 and 5 balls show.
         m_CurrTrys = MaxTrys;
         MaxTrys += TrysToAddAfterContinue;
-        CurrContinuesAmount++;
 
         HUDManager.ShowBalls(MaxTrys - m_CurrTrys, true, false);
 

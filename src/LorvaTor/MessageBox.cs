@@ -152,10 +152,9 @@ namespace LorvaTor
 
 		public void Open(string i_Message, MessageBoxConfig i_MessageBoxConfig)
 		{
-			this.gameObject.SetActive(true);
-			// Unity cannot start a coroutine on an inactive GameObject, so activation must come
-			// first.
-			StartCoroutine(OpenCoroutine(i_Message, i_MessageBoxConfig));
+			// The request runs on the MenuManager, which stays active: each close deactivates the
+			// box, and that would end a request still waiting on the box itself.
+			MenuManager.StartCoroutine(OpenCoroutine(i_Message, i_MessageBoxConfig));
 		}
 
 		[BoxGroup("Debug")]
@@ -177,6 +176,8 @@ namespace LorvaTor
             }
 
 			m_IsAvailable = false;
+			// The close of the request before deactivated the box.
+			this.gameObject.SetActive(true);
 			MessageText.text = i_Message;
 			CurrentMessageBoxConfig = i_MessageBoxConfig;
 
