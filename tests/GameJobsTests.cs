@@ -194,6 +194,7 @@ namespace Tests
             GameHost.Key(KeyCode.Escape);
             EngineHost.RunSeconds(0.6f);
             Assert.Equal(eGameState.QuitMenuOpened, Game.GameState);
+            Assert.DoesNotContain("Screen_Welcome", State.OpenScreens);
             Assert.True(GameHost.Tap("No Button"));
             EngineHost.RunSeconds(0.6f);
             Assert.Equal(eGameState.Playing, Game.GameState);

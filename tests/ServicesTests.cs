@@ -155,7 +155,9 @@ namespace Tests
             Assert.Equal(l_GiftTime, Data.GiftTime);
             Assert.True(t.Log.Has("GIFT NOT READY"));
 
-            Data.IsTutorialFinished = true;
+            // Passing the tutorial fields finishes the tutorial the gift asks for.
+            Game.CurrFieldNum = Game.LevelToShowTutorial2 + 1;
+            Game.CheckForTutorial();
             Assert.True(GameHost.Tap("Gift Button"));
             l_GiftTime = Data.GiftTime;
             EngineHost.RunSeconds(1);
