@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Firebase.Extensions;
 using UnityEngine;
 
@@ -74,29 +76,7 @@ namespace LorvaTor
         public void SetDefaults()
         {
             Firebase.RemoteConfig.FirebaseRemoteConfig.Settings = new Firebase.RemoteConfig.ConfigSettings { IsDeveloperMode = IsDeveloperMode };
-            Firebase.RemoteConfig.FirebaseRemoteConfig.SetDefaults(new Dictionary<string, object>
-            {
-                { nameof(IsAdsEnabled), IsAdsEnabled },
-                { nameof(IsAdsDebugEnabled), IsAdsDebugEnabled },
-                { nameof(IsBannerEnabled), IsBannerEnabled },
-                { nameof(IsInterstitialEnabled), IsInterstitialEnabled },
-                { nameof(InterstitalSessionStartEnabled), InterstitalSessionStartEnabled },
-                { nameof(InterstitalSessionStartEnabledSecondsAllowed), InterstitalSessionStartEnabledSecondsAllowed },
-                { nameof(InterstitialGameOverCounter), InterstitialGameOverCounter },
-                { nameof(TotalInterstitialsPerDay), TotalInterstitialsPerDay },
-                { nameof(IsRewardVideosEnabled), IsRewardVideosEnabled },
-                { nameof(IsRewardVideosActive), IsRewardVideosActive },
-                { nameof(TotalRewardVideosPerDay), TotalRewardVideosPerDay },
-                { nameof(MaxContinueAmount), MaxContinueAmount },
-                { nameof(InputType), InputType },
-                { nameof(BallShouldBounce), BallShouldBounce },
-                { nameof(BonusFieldEveryXWins), BonusFieldEveryXWins },
-                { nameof(LevelsOrder), LevelsOrder },
-                { nameof(ShowAfterGameLaunch), ShowAfterGameLaunch },
-                { nameof(RestartsUntilHighScoreScreen), RestartsUntilHighScoreScreen },
-                { nameof(IsDebugMenuEnabled), IsDebugMenuEnabled },
-                { nameof(ShowUDIDDebug), ShowUDIDDebug }
-            });
+            Firebase.RemoteConfig.FirebaseRemoteConfig.SetDefaults(keyFields.ToDictionary(i_Field => i_Field.Name, i_Field => i_Field.GetValue(this)));
         }
 
         /// <summary>
@@ -123,35 +103,27 @@ namespace LorvaTor
             });
         }
 
+        /// <summary>
+        /// Every key: each public field but the two settings, named by the field.
+        /// </summary>
+        private IEnumerable<FieldInfo> keyFields => GetType().GetFields().Where(i_Field => i_Field.Name != nameof(IsDeveloperMode) && i_Field.Name != nameof(FetchTimeSpanHours));
+
+        /// <summary>
+        /// Reads each key back by its own name, as the type of its field.
+        /// </summary>
         private void readValues()
         {
-            IsAdsEnabled = getBool(nameof(IsAdsEnabled));
-            IsAdsDebugEnabled = getBool(nameof(IsAdsDebugEnabled));
-            IsBannerEnabled = getBool(nameof(IsBannerEnabled));
-            IsInterstitialEnabled = getBool(nameof(IsInterstitialEnabled));
-            InterstitalSessionStartEnabled = getBool(nameof(InterstitalSessionStartEnabled));
-            InterstitalSessionStartEnabledSecondsAllowed = getInt(nameof(InterstitalSessionStartEnabledSecondsAllowed));
-            InterstitialGameOverCounter = getInt(nameof(InterstitialGameOverCounter));
-            TotalInterstitialsPerDay = getInt(nameof(TotalInterstitialsPerDay));
-            IsRewardVideosEnabled = getBool(nameof(IsRewardVideosEnabled));
-            IsRewardVideosActive = getBool(nameof(IsRewardVideosActive));
-            TotalRewardVideosPerDay = getInt(nameof(TotalRewardVideosPerDay));
-            MaxContinueAmount = getInt(nameof(MaxContinueAmount));
-            InputType = getString(nameof(InputType));
-            BallShouldBounce = getBool(nameof(BallShouldBounce));
-            BonusFieldEveryXWins = getInt(nameof(BonusFieldEveryXWins));
-            LevelsOrder = getString(nameof(LevelsOrder));
-            ShowAfterGameLaunch = getBool(nameof(ShowAfterGameLaunch));
-            RestartsUntilHighScoreScreen = getInt(nameof(RestartsUntilHighScoreScreen));
-            IsDebugMenuEnabled = getBool(nameof(IsDebugMenuEnabled));
-            ShowUDIDDebug = getBool(nameof(ShowUDIDDebug));
+            foreach (FieldInfo l_Field in keyFields)
+            {
+                Firebase.RemoteConfig.ConfigValue l_Value = Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(l_Field.Name);
+                if (l_Field.FieldType == typeof(bool))
+                    l_Field.SetValue(this, l_Value.BooleanValue);
+                else if (l_Field.FieldType == typeof(int))
+                    l_Field.SetValue(this, (int)l_Value.LongValue);
+                else
+                    l_Field.SetValue(this, l_Value.StringValue);
+            }
         }
-
-        private static bool getBool(string i_Key) => Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(i_Key).BooleanValue;
-
-        private static int getInt(string i_Key) => (int)Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(i_Key).LongValue;
-
-        private static string getString(string i_Key) => Firebase.RemoteConfig.FirebaseRemoteConfig.GetValue(i_Key).StringValue;
         #endregion
     }
 }
