@@ -57,9 +57,6 @@ namespace Example
         /// <summary>Frames a drag moves over (half a second at 60 frames a second).</summary>
         public const int DragFrames = 30;
 
-        public static string SaveFolder { get; private set; }
-        public static string RemoteConfigFile { get; private set; }
-
         public static Managers Managers => Managers.Instance;
         public static GameManager GameManager => Managers.Instance?.Global.Game;
         public static BootstrapObjects Bootstrap => GameScenes.Bootstrap;
@@ -79,12 +76,11 @@ namespace Example
             EngineHost.Reset();
             ResetGameStatics();
 
-            SaveFolder = Path.GetFullPath(string.IsNullOrEmpty(i_SaveFolder) ? "save" : i_SaveFolder);
-            Directory.CreateDirectory(SaveFolder);
-            RemoteConfigFile = string.IsNullOrEmpty(i_RemoteConfigFile) ? null : Path.GetFullPath(i_RemoteConfigFile);
+            string l_SaveFolder = Path.GetFullPath(string.IsNullOrEmpty(i_SaveFolder) ? "save" : i_SaveFolder);
+            Directory.CreateDirectory(l_SaveFolder);
 
-            EngineHost.SetPersistentDataPath(SaveFolder);
-            StandIns.RemoteConfigServer.FilePath = RemoteConfigFile;
+            EngineHost.SetPersistentDataPath(l_SaveFolder);
+            StandIns.RemoteConfigServer.FilePath = string.IsNullOrEmpty(i_RemoteConfigFile) ? null : Path.GetFullPath(i_RemoteConfigFile);
             EngineHost.SetLayerName(0, "Default");
             EngineHost.SetLayerName(2, "Ignore Raycast");
             EngineHost.SetLayerName(5, "UI");
@@ -117,7 +113,7 @@ namespace Example
         public static string RunCommand(string i_Line)
         {
             string[] l_Parts = (i_Line ?? "").Trim().Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
-            if (l_Parts.Length == 0 || l_Parts[0].StartsWith("#"))
+            if (l_Parts.Length == 0)
                 return "";
             string l_Args = l_Parts.Length > 1 ? l_Parts[1].Trim() : "";
 
@@ -126,7 +122,7 @@ namespace Example
                 switch (l_Parts[0].ToLowerInvariant())
                 {
                     case "wait":
-                        Wait(ParseFloat(l_Args));
+                        EngineHost.RunSeconds(ParseFloat(l_Args));
                         return "";
                     case "drag":
                         string[] l_Delta = l_Args.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
@@ -154,11 +150,6 @@ namespace Example
             {
                 return "error: bad number in: " + i_Line;
             }
-        }
-
-        public static void Wait(float i_Seconds)
-        {
-            EngineHost.RunSeconds(i_Seconds);
         }
 
         /// <summary>

@@ -16,16 +16,10 @@ namespace Example
     /// <summary>Key objects of the bootstrap scene, as last built.</summary>
     public class BootstrapObjects
     {
-        public LifeCycleManager LifeCycleManager;
-        public Managers Managers;
-        public MenuScreensRefs MenuScreensRefs;
         public MessageBox MessageBox;
         public Dictionary<string, MenuScreenBase> Screens = new Dictionary<string, MenuScreenBase>();
         public GameObject AdsDebugButtons;
-        public Button TestSuiteButton;
         public GiftBase Gift;
-        public Button GiftButton;
-        public Button RemoveAdsButton;
         public IAPButton RemoveAdsIAPButton;
         public iAPHelper RemoveAdsHelper;
     }
@@ -33,7 +27,6 @@ namespace Example
     /// <summary>Key objects of the main scene, as last built (a reload builds new ones).</summary>
     public class MainObjects
     {
-        public GameManagerRefs GameManagerRefs;
         public HUDRefs HUDRefs;
         public CameraManager CameraManager;
         public BallBehaviour Ball;
@@ -104,12 +97,11 @@ namespace Example
             BootstrapObjects l_Refs = new BootstrapObjects();
             Bootstrap = l_Refs;
 
-            l_Refs.LifeCycleManager = Obj("LifeCycleManager").AddComponent<LifeCycleManager>();
+            Obj("LifeCycleManager").AddComponent<LifeCycleManager>();
 
             // Managers: one child per global manager, wired into Managers.Global.
             GameObject l_ManagersObj = Obj("Managers");
             Managers l_Managers = l_ManagersObj.AddComponent<Managers>();
-            l_Refs.Managers = l_Managers;
             ManagersGlobal g = new ManagersGlobal();
             l_Managers.Global = g;
             l_Managers.Local = new ManagersLocal();
@@ -232,7 +224,6 @@ namespace Example
 
             Button l_TestSuite = MakeButton("Test Suite Button", c, "");
             l_TestSuite.onClick.AddListener(g.Ads.ShowTestSuiteDebugClick);
-            i_Refs.TestSuiteButton = l_TestSuite;
 
             // The gift: a GiftBase and its claim button.
             GameObject l_GiftObj = UI("Gift", c);
@@ -241,7 +232,6 @@ namespace Example
             Button l_GiftButton = MakeButton("Gift Button", l_GiftObj.transform, "Gift");
             l_GiftButton.onClick.AddListener(l_Gift.ClaimGift);
             i_Refs.Gift = l_Gift;
-            i_Refs.GiftButton = l_GiftButton;
 
             // The remove-ads button: Unity IAP button for the no-ads product, with the helper.
             Button l_RemoveAds = MakeButton("Remove Ads Button", c, "No Ads");
@@ -252,13 +242,11 @@ namespace Example
             iAPHelper l_Helper = l_RemoveAds.gameObject.AddComponent<iAPHelper>();
             l_Helper.IsRestore = false;
             l_Helper.SetRefs();
-            i_Refs.RemoveAdsButton = l_RemoveAds;
             i_Refs.RemoveAdsIAPButton = l_IAPButton;
             i_Refs.RemoveAdsHelper = l_Helper;
 
             MenuScreensRefs l_MenuRefs = l_CanvasObj.AddComponent<MenuScreensRefs>();
             l_MenuRefs.SetRefs();
-            i_Refs.MenuScreensRefs = l_MenuRefs;
             i_Refs.MessageBox = l_Box;
             foreach (MenuScreenBase l_Screen in l_MenuRefs.MenuScreens)
                 i_Refs.Screens[l_Screen.name] = l_Screen;
@@ -307,7 +295,6 @@ namespace Example
 
             // Created first: the refs register in OnInit_Init before the objects that read them.
             GameManagerRefs l_GameRefs = Obj("GameManagerRefs").AddComponent<GameManagerRefs>();
-            l_Refs.GameManagerRefs = l_GameRefs;
 
             // The HUD, with every child HUDRefs.SetRefs looks up.
             l_Refs.HUDRefs = BuildHUD(out l_Refs.InputButton, out Canvas l_HUDCanvas);
@@ -444,8 +431,6 @@ namespace Example
             // The aim simulates the ball with a tenth of the shot as its speed: a mass of 10.
             l_Body.mass = 10;
             l_Body.drag = 0.2f;
-            l_Body.angularDrag = 0.05f;
-            l_Body.useGravity = true;
             l_Body.isKinematic = true;
             l_BallObj.AddComponent<SphereCollider>().radius = BallRadius;
             BallBehaviour l_Ball = l_BallObj.AddComponent<BallBehaviour>();
@@ -635,7 +620,6 @@ namespace Example
             {
                 GameObject l_Piece = Obj("Piece " + (i + 1), l_Wall.transform, new Vector3(-0.36f + 0.24f * i, 0.02f, 0));
                 Rigidbody l_PieceBody = l_Piece.AddComponent<Rigidbody>();
-                l_PieceBody.mass = 1;
                 l_PieceBody.isKinematic = true;
                 Box(l_Piece, Vector3.zero, new Vector3(0.22f, 0.24f, 0.08f), false);
             }

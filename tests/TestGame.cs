@@ -46,12 +46,11 @@ namespace Tests
         public readonly string Folder;
         public readonly LogCapture Log = new LogCapture();
 
-        public TestGame(object i_Remote = null, string i_Folder = null, bool i_Start = true)
+        public TestGame(object i_Remote = null)
         {
-            Folder = i_Folder ?? Path.Combine(Path.GetTempPath(), "golf-tests-" + Guid.NewGuid().ToString("N"));
+            Folder = Path.Combine(Path.GetTempPath(), "golf-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
-            if (i_Start)
-                Start(i_Remote);
+            Start(i_Remote);
         }
 
         public string RemoteFile => Path.Combine(Folder, "remote.json");
@@ -94,7 +93,6 @@ namespace Tests
             Assert.True(RunUntil(() => Game.GameState != eGameState.Playing, i_MaxSeconds), "the shot did not end");
         }
 
-        /// <summary>Wins the current field with the W key and waits for the field switch to end.</summary>
         /// <summary>Wins the current field with the W key (passing the diamond screen) and waits for the switch.</summary>
         public static void WinField()
         {

@@ -13,8 +13,7 @@ namespace LorvaTor
         public MessageBox MessageBox;
 
         /// <summary>
-        /// Every screen under this object, inactive ones included; filled by SetRefs when left
-        /// empty.
+        /// Every screen under this object, inactive ones included; filled by SetRefs.
         /// </summary>
         [ReadOnly]
         public List<MenuScreenBase> MenuScreens = new List<MenuScreenBase>();
@@ -43,11 +42,6 @@ namespace LorvaTor
 
         public virtual void OnInit_Init()
         {
-            if (MenuScreens.Count == 0)
-            {
-                SetRefs();
-            }
-
             MenuManager.MenuScreensRefs = this;
         }
     }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 
-public static partial class AppsFlyer
+public static class AppsFlyer
 {
     private const string k_Prefix = "[AppsFlyer] ";
 

@@ -10,27 +10,20 @@ namespace DG.Tweening
     {
         Unset,
         Linear,
-        InSine, OutSine, InOutSine,
-        InQuad, OutQuad, InOutQuad,
-        InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart,
-        InQuint, OutQuint, InOutQuint,
-        InExpo, OutExpo, InOutExpo,
-        InCirc, OutCirc, InOutCirc,
-        InBack, OutBack, InOutBack,
-        InBounce, OutBounce, InOutBounce,
+        OutQuad,
+        OutCubic,
+        OutBounce,
     }
 
-    /// <summary>How a loop starts again: from the start, backwards, or from where the last one ended.</summary>
+    /// <summary>How a loop starts again: from the start or backwards.</summary>
     public enum LoopType
     {
         Restart,
         Yoyo,
-        Incremental,
     }
 
     /// <summary>The tween manager: runs every live tween, and kills them by id, by target or all.</summary>
-    public static partial class DOTween
+    public static class DOTween
     {
         static readonly List<Tween> s_Tweens = new List<Tween>();
 
@@ -55,7 +48,7 @@ namespace DG.Tweening
         public static void ManualUpdate(float deltaTime, float unscaledDeltaTime)
         {
             int count = s_Tweens.Count;
-            for (int i = 0; i < count && i < s_Tweens.Count; i++)
+            for (int i = 0; i < count; i++)
             {
                 Tween tween = s_Tweens[i];
                 if (tween.m_IsKilled) continue;
@@ -76,7 +69,7 @@ namespace DG.Tweening
         /// <summary>To for a float: tweens what the getter reads to endValue through the setter.</summary>
         public static Tween To(Func<float> getter, Action<float> setter, float endValue, float duration)
         {
-            return new TweenCore<float>(null, getter, setter, endValue, duration, TweenCore<float>.LerpFloat, (a, b) => a + b);
+            return ShortcutExtensions.Float(null, getter, setter, endValue, duration);
         }
 
         /// <summary>Kills the tweens whose id or target is targetOrId; complete first sends them to their end.</summary>
@@ -104,25 +97,10 @@ namespace DG.Tweening
             }
             return matches.Count;
         }
-
-        /// <summary>
-        /// Applies the pending zero-length, undelayed tweens made before i_Before on the same target,
-        /// so that a tween started early (Goto) reads the value they set, as it would in order.
-        /// </summary>
-        internal static void ApplyEarlierInstant(Tween i_Before)
-        {
-            foreach (Tween tween in s_Tweens.ToArray())
-            {
-                if (tween == i_Before) return;
-                if (!tween.m_IsKilled && !tween.m_IsStarted && tween.m_Duration <= 0f && tween.m_Delay <= 0f
-                    && tween.m_Target != null && ReferenceEquals(tween.m_Target, i_Before.m_Target))
-                    tween.Update(0f);
-            }
-        }
     }
 
     /// <summary>Virtual tweens: delayed calls.</summary>
-    public static partial class DOVirtual
+    public static class DOVirtual
     {
         /// <summary>
         /// Calls callback after delay seconds (real seconds when ignoreTimeScale); with SetLoops it
@@ -131,7 +109,7 @@ namespace DG.Tweening
         public static Tween DelayedCall(float delay, Action callback, bool ignoreTimeScale = true)
         {
             float unused = 0f;
-            Tween tween = new TweenCore<float>(null, () => unused, x => unused = x, 1f, delay, TweenCore<float>.LerpFloat, (a, b) => a + b);
+            Tween tween = ShortcutExtensions.Float(null, () => unused, x => unused = x, 1f, delay);
             tween.m_OnStepComplete = callback;
             tween.m_IgnoreTimeScale = ignoreTimeScale;
             return tween;

@@ -8,19 +8,19 @@ namespace DG.Tweening
     /// A tween: after its delay it reads its start value and eases towards its end value over its
     /// duration, loop by loop; at the end it applies the final value, calls OnComplete and dies.
     /// </summary>
-    public abstract partial class Tween
+    public abstract class Tween
     {
         internal object m_Target;
         internal object m_Id;
-        internal float m_Duration;
-        internal float m_Delay;
         internal bool m_IgnoreTimeScale;
         internal bool m_IsRelative;
-        internal bool m_IsStarted;
         internal bool m_IsKilled;
-        internal Action m_OnComplete;
         internal Action m_OnStepComplete;
 
+        float m_Duration;
+        float m_Delay;
+        bool m_IsStarted;
+        Action m_OnComplete;
         Ease m_Ease = Ease.Unset;
         int m_Loops = 1;
         LoopType m_LoopType = LoopType.Restart;
@@ -41,7 +41,7 @@ namespace DG.Tweening
         /// <summary>Swaps the end value with the current one and jumps to it.</summary>
         protected abstract void StartupFrom();
 
-        /// <summary>Applies the value at i_Position (0 start, 1 end; beyond for overshoot or later increments).</summary>
+        /// <summary>Applies the value at i_Position (0 start, 1 end).</summary>
         protected abstract void Apply(float i_Position);
 
         public Tween SetEase(Ease ease)
@@ -108,7 +108,6 @@ namespace DG.Tweening
         public void Goto(float to, bool andPlay = false)
         {
             if (m_IsKilled) return;
-            if (!m_IsStarted) DOTween.ApplyEarlierInstant(this);
             m_Elapsed = m_Delay + Math.Max(0f, to);
             m_IsPlaying = andPlay;
             Render(m_Elapsed - m_Delay);
@@ -177,7 +176,7 @@ namespace DG.Tweening
 
             if (m_LoopType == LoopType.Yoyo && loop % 2 == 1) progress = 1f - progress;
             float eased = EaseCurves.Evaluate(m_Ease, progress);
-            Apply(m_LoopType == LoopType.Incremental ? loop + eased : eased);
+            Apply(eased);
 
             while (m_LoopsDone < loopsDone && !m_IsKilled)
             {
@@ -207,7 +206,7 @@ namespace DG.Tweening
     }
 
     /// <summary>A tween of one value of type T, read and written through a getter and a setter.</summary>
-    internal sealed partial class TweenCore<T> : Tween
+    internal sealed class TweenCore<T> : Tween
     {
         readonly Func<T> m_Getter;
         readonly Action<T> m_Setter;
@@ -245,72 +244,23 @@ namespace DG.Tweening
         {
             m_Setter(m_Lerp(m_StartValue, m_EndValue, i_Position));
         }
-
-        internal static float LerpFloat(float a, float b, float t)
-        {
-            return a + (b - a) * t;
-        }
     }
 
     /// <summary>The ease curves (Robert Penner's equations) over 0..1.</summary>
-    internal static partial class EaseCurves
+    internal static class EaseCurves
     {
-        const float k_Back = 1.70158f;
-
         internal static float Evaluate(Ease i_Ease, float t)
         {
             switch (i_Ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - MathF.Cos(t * MathF.PI / 2f);
-                case Ease.OutSine: return MathF.Sin(t * MathF.PI / 2f);
-                case Ease.InOutSine: return -(MathF.Cos(MathF.PI * t) - 1f) / 2f;
-                case Ease.InQuad: return In(t, 2);
-                case Ease.InOutQuad: return InOut(t, 2);
-                case Ease.InCubic: return In(t, 3);
                 case Ease.OutCubic: return Out(t, 3);
-                case Ease.InOutCubic: return InOut(t, 3);
-                case Ease.InQuart: return In(t, 4);
-                case Ease.OutQuart: return Out(t, 4);
-                case Ease.InOutQuart: return InOut(t, 4);
-                case Ease.InQuint: return In(t, 5);
-                case Ease.OutQuint: return Out(t, 5);
-                case Ease.InOutQuint: return InOut(t, 5);
-                case Ease.InExpo: return t <= 0f ? 0f : MathF.Pow(2f, 10f * t - 10f);
-                case Ease.OutExpo: return t >= 1f ? 1f : 1f - MathF.Pow(2f, -10f * t);
-                case Ease.InOutExpo:
-                    if (t <= 0f || t >= 1f) return t <= 0f ? 0f : 1f;
-                    return t < 0.5f ? MathF.Pow(2f, 20f * t - 10f) / 2f : (2f - MathF.Pow(2f, -20f * t + 10f)) / 2f;
-                case Ease.InCirc: return 1f - MathF.Sqrt(Math.Max(0f, 1f - t * t));
-                case Ease.OutCirc: return MathF.Sqrt(Math.Max(0f, 1f - (t - 1f) * (t - 1f)));
-                case Ease.InOutCirc:
-                    return t < 0.5f
-                        ? (1f - MathF.Sqrt(Math.Max(0f, 1f - 4f * t * t))) / 2f
-                        : (MathF.Sqrt(Math.Max(0f, 1f - (2f - 2f * t) * (2f - 2f * t))) + 1f) / 2f;
-                case Ease.InBack: return (k_Back + 1f) * t * t * t - k_Back * t * t;
-                case Ease.OutBack: return 1f + (k_Back + 1f) * MathF.Pow(t - 1f, 3f) + k_Back * MathF.Pow(t - 1f, 2f);
-                case Ease.InOutBack:
-                    {
-                        float c = k_Back * 1.525f;
-                        return t < 0.5f
-                            ? (2f * t) * (2f * t) * ((c + 1f) * 2f * t - c) / 2f
-                            : ((2f * t - 2f) * (2f * t - 2f) * ((c + 1f) * (2f * t - 2f) + c) + 2f) / 2f;
-                    }
-                case Ease.InBounce: return 1f - OutBounce(1f - t);
                 case Ease.OutBounce: return OutBounce(t);
-                case Ease.InOutBounce: return t < 0.5f ? (1f - OutBounce(1f - 2f * t)) / 2f : (1f + OutBounce(2f * t - 1f)) / 2f;
                 default: return Out(t, 2); // OutQuad, DOTween's default ease (Unset)
             }
         }
 
-        static float In(float t, int i_Power) => MathF.Pow(t, i_Power);
-
         static float Out(float t, int i_Power) => 1f - MathF.Pow(1f - t, i_Power);
-
-        static float InOut(float t, int i_Power)
-        {
-            return t < 0.5f ? MathF.Pow(2f, i_Power - 1) * MathF.Pow(t, i_Power) : 1f - MathF.Pow(2f - 2f * t, i_Power) / 2f;
-        }
 
         static float OutBounce(float t)
         {

@@ -9,7 +9,7 @@ using System.Text.Json;
 using System.Text.Json.Serialization.Metadata;
 using UnityEngine;
 
-public partial class ES3File
+public class ES3File
 {
     private static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions
     {
@@ -25,22 +25,14 @@ public partial class ES3File
 
     public ES3File(string i_FileName)
     {
-        m_Path = Path.Combine(Application.persistentDataPath ?? string.Empty, i_FileName);
+        m_Path = Path.Combine(Application.persistentDataPath, i_FileName);
         if (!File.Exists(m_Path))
             return;
 
-        try
+        using (JsonDocument document = JsonDocument.Parse(File.ReadAllText(m_Path)))
         {
-            using (JsonDocument document = JsonDocument.Parse(File.ReadAllText(m_Path)))
-            {
-                foreach (JsonProperty property in document.RootElement.EnumerateObject())
-                    m_Values[property.Name] = property.Value.GetRawText();
-            }
-        }
-        catch (Exception e) when (e is JsonException || e is InvalidOperationException)
-        {
-            Debug.LogWarning("[ES3File] " + m_Path + " is not a readable save file, starting empty: " + e.Message);
-            m_Values.Clear();
+            foreach (JsonProperty property in document.RootElement.EnumerateObject())
+                m_Values[property.Name] = property.Value.GetRawText();
         }
     }
 
@@ -50,22 +42,14 @@ public partial class ES3File
     }
 
     /// <summary>
-    /// The stored value read back as T; the default when the key is missing or unreadable as T.
+    /// The stored value read back as T; the default when the key is missing.
     /// </summary>
     public T Load<T>(string i_Key, T i_DefaultValue)
     {
         if (!m_Values.TryGetValue(i_Key, out string json))
             return i_DefaultValue;
 
-        try
-        {
-            return JsonSerializer.Deserialize<T>(json, s_Options);
-        }
-        catch (Exception e) when (e is JsonException || e is NotSupportedException)
-        {
-            Debug.LogWarning("[ES3File] key " + i_Key + " cannot be read as " + typeof(T).Name + ": " + e.Message);
-            return i_DefaultValue;
-        }
+        return JsonSerializer.Deserialize<T>(json, s_Options);
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Fabric.Answers.Internal
 {
-    public partial class AnswersEventInstanceJavaObject
+    public class AnswersEventInstanceJavaObject
     {
         public AndroidJavaObject javaObject;
     }

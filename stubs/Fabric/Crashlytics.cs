@@ -2,7 +2,7 @@
 // UnityEngine.Debug.Log.
 namespace Fabric.Crashlytics
 {
-    public static partial class Crashlytics
+    public static class Crashlytics
     {
         public static void SetUserIdentifier(string i_Identifier)
         {

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Firebase.Analytics
 {
-    public partial class Parameter
+    public class Parameter
     {
         internal readonly string Name;
         internal readonly string Value;
@@ -26,14 +26,9 @@ namespace Firebase.Analytics
         public override string ToString() => Name + "=" + Value;
     }
 
-    public static partial class FirebaseAnalytics
+    public static class FirebaseAnalytics
     {
         private const string k_Prefix = "[Firebase Analytics] ";
-
-        public static void LogEvent(string i_Name)
-        {
-            Debug.Log(k_Prefix + "LogEvent " + i_Name);
-        }
 
         public static void LogEvent(string i_Name, string i_ParameterName, string i_ParameterValue)
         {
@@ -41,11 +36,6 @@ namespace Firebase.Analytics
         }
 
         public static void LogEvent(string i_Name, string i_ParameterName, long i_ParameterValue)
-        {
-            LogEvent(i_Name, new Parameter(i_ParameterName, i_ParameterValue));
-        }
-
-        public static void LogEvent(string i_Name, string i_ParameterName, double i_ParameterValue)
         {
             LogEvent(i_Name, new Parameter(i_ParameterName, i_ParameterValue));
         }

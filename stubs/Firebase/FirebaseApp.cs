@@ -9,7 +9,7 @@ namespace Firebase
         Available
     }
 
-    public partial class FirebaseApp
+    public class FirebaseApp
     {
         public static Task<DependencyStatus> CheckAndFixDependenciesAsync()
         {

@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Firebase.RemoteConfig
 {
-    public partial class ConfigSettings
+    public class ConfigSettings
     {
         public bool IsDeveloperMode { get; set; }
     }
@@ -16,7 +16,7 @@ namespace Firebase.RemoteConfig
     /// <summary>
     /// One value as text; the typed views parse it as the service does (invariant culture).
     /// </summary>
-    public partial struct ConfigValue
+    public struct ConfigValue
     {
         private readonly string m_Text;
 
@@ -40,23 +40,13 @@ namespace Firebase.RemoteConfig
         {
             get
             {
-                if (long.TryParse(StringValue.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out long value))
-                    return value;
-                return (long)DoubleValue;
-            }
-        }
-
-        public double DoubleValue
-        {
-            get
-            {
-                double.TryParse(StringValue.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double value);
+                long.TryParse(StringValue.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out long value);
                 return value;
             }
         }
     }
 
-    public static partial class FirebaseRemoteConfig
+    public static class FirebaseRemoteConfig
     {
         private const string k_Prefix = "[Firebase RemoteConfig] ";
 
@@ -81,9 +71,6 @@ namespace Firebase.RemoteConfig
         public static void SetDefaults(IDictionary<string, object> i_Defaults)
         {
             s_Defaults.Clear();
-            if (i_Defaults == null)
-                return;
-
             foreach (KeyValuePair<string, object> pair in i_Defaults)
                 s_Defaults[pair.Key] = ToText(pair.Value);
             Debug.Log(k_Prefix + "SetDefaults " + s_Defaults.Count + " keys");
@@ -128,11 +115,8 @@ namespace Firebase.RemoteConfig
         /// </summary>
         public static ConfigValue GetValue(string i_Key)
         {
-            if (i_Key != null)
-            {
-                if (s_Activated.TryGetValue(i_Key, out string value) || s_Defaults.TryGetValue(i_Key, out value))
-                    return new ConfigValue(value);
-            }
+            if (s_Activated.TryGetValue(i_Key, out string value) || s_Defaults.TryGetValue(i_Key, out value))
+                return new ConfigValue(value);
             return new ConfigValue(null);
         }
 

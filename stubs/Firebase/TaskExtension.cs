@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace Firebase.Extensions
 {
-    public static partial class TaskExtension
+    public static class TaskExtension
     {
         public static Task ContinueWithOnMainThread(this Task i_Task, Action<Task> i_Continuation)
         {

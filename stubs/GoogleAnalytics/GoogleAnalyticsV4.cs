@@ -2,7 +2,7 @@
 // game's settings editor reads and writes.
 using UnityEngine;
 
-public partial class GoogleAnalyticsV4 : MonoBehaviour
+public class GoogleAnalyticsV4 : MonoBehaviour
 {
     public string androidTrackingCode;
     public string IOSTrackingCode;

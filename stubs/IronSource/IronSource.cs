@@ -5,10 +5,9 @@
 // Network state clears on EngineHost.Resetting.
 using UnityEngine;
 
-public partial class IronSource
+public class IronSource
 {
     private const string k_Prefix = "[IronSource] ";
-    private const string k_DefaultRewardedPlacement = "DefaultRewardedVideo";
 
     public static IronSource Agent { get; } = new IronSource();
 
@@ -121,16 +120,16 @@ public partial class IronSource
     public void showRewardedVideo()
     {
         Print("showRewardedVideo");
-        ShowRewardedVideo(k_DefaultRewardedPlacement);
+        ShowRewardedVideo();
     }
 
     public void showRewardedVideo(string i_PlacementName)
     {
         Print("showRewardedVideo " + i_PlacementName);
-        ShowRewardedVideo(i_PlacementName);
+        ShowRewardedVideo();
     }
 
-    private static void ShowRewardedVideo(string i_PlacementName)
+    private static void ShowRewardedVideo()
     {
         if (!s_IsInitialized)
         {
@@ -141,7 +140,7 @@ public partial class IronSource
         IronSourceEvents.RewardedVideoAdOpened();
         IronSourceEvents.RewardedVideoAdStarted();
         IronSourceEvents.RewardedVideoAdEnded();
-        IronSourceEvents.RewardedVideoAdRewarded(new IronSourcePlacement(i_PlacementName, "Virtual Item", 1));
+        IronSourceEvents.RewardedVideoAdRewarded(new IronSourcePlacement("Virtual Item", 1));
         IronSourceEvents.RewardedVideoAdClosed();
     }
 

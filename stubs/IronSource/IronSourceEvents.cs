@@ -4,7 +4,7 @@
 using System;
 using UnityEngine;
 
-public static partial class IronSourceEvents
+public static class IronSourceEvents
 {
     public static event Action onBannerAdLoadedEvent;
     public static event Action<IronSourceError> onBannerAdLoadFailedEvent;

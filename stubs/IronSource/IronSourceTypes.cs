@@ -2,7 +2,7 @@
 // and position, errors and rewarded-video placements.
 using UnityEngine;
 
-public partial class IronSourceConfig
+public class IronSourceConfig
 {
     public static IronSourceConfig Instance { get; } = new IronSourceConfig();
 
@@ -12,7 +12,7 @@ public partial class IronSourceConfig
     }
 }
 
-public partial class IronSourceBannerSize
+public class IronSourceBannerSize
 {
     public static readonly IronSourceBannerSize BANNER = new IronSourceBannerSize("BANNER");
 
@@ -31,7 +31,7 @@ public enum IronSourceBannerPosition
     BOTTOM
 }
 
-public partial class IronSourceError
+public class IronSourceError
 {
     private readonly int m_Code;
     private readonly string m_Description;
@@ -47,20 +47,16 @@ public partial class IronSourceError
     public string getDescription() => m_Description;
 }
 
-public partial class IronSourcePlacement
+public class IronSourcePlacement
 {
-    private readonly string m_PlacementName;
     private readonly string m_RewardName;
     private readonly int m_RewardAmount;
 
-    internal IronSourcePlacement(string i_PlacementName, string i_RewardName, int i_RewardAmount)
+    internal IronSourcePlacement(string i_RewardName, int i_RewardAmount)
     {
-        m_PlacementName = i_PlacementName;
         m_RewardName = i_RewardName;
         m_RewardAmount = i_RewardAmount;
     }
-
-    public string getPlacementName() => m_PlacementName;
 
     public string getRewardName() => m_RewardName;
 

@@ -5,87 +5,87 @@ using System;
 
 namespace Sirenix.OdinInspector
 {
-    public enum InfoMessageType { None, Info, Warning, Error }
+    public enum InfoMessageType { Error }
 
-    public enum InlineEditorObjectFieldModes { Boxed, Foldout, Hidden, CompletelyHidden }
+    public enum InlineEditorObjectFieldModes { CompletelyHidden }
 
-    public sealed partial class ShowInInspectorAttribute : Attribute { }
+    public sealed class ShowInInspectorAttribute : Attribute { }
 
-    public sealed partial class ReadOnlyAttribute : Attribute { }
+    public sealed class ReadOnlyAttribute : Attribute { }
 
-    public sealed partial class HideLabelAttribute : Attribute { }
+    public sealed class HideLabelAttribute : Attribute { }
 
-    public sealed partial class HideReferenceObjectPickerAttribute : Attribute { }
+    public sealed class HideReferenceObjectPickerAttribute : Attribute { }
 
-    public sealed partial class HideMonoScriptAttribute : Attribute { }
+    public sealed class HideMonoScriptAttribute : Attribute { }
 
-    public sealed partial class TableListAttribute : Attribute { }
+    public sealed class TableListAttribute : Attribute { }
 
-    public sealed partial class ShowOdinSerializedPropertiesInInspectorAttribute : Attribute { }
+    public sealed class ShowOdinSerializedPropertiesInInspectorAttribute : Attribute { }
 
-    public sealed partial class TitleAttribute : Attribute
+    public sealed class TitleAttribute : Attribute
     {
         public TitleAttribute(string title) { }
     }
 
-    public sealed partial class ButtonAttribute : Attribute
+    public sealed class ButtonAttribute : Attribute
     {
         public ButtonAttribute() { }
         public ButtonAttribute(string name) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
-    public sealed partial class BoxGroupAttribute : Attribute
+    public sealed class BoxGroupAttribute : Attribute
     {
         public BoxGroupAttribute(string group) { }
     }
 
-    public sealed partial class HorizontalGroupAttribute : Attribute
+    public sealed class HorizontalGroupAttribute : Attribute
     {
         public string Title;
         public HorizontalGroupAttribute(string group, float width = 0f) { }
     }
 
-    public sealed partial class TabGroupAttribute : Attribute
+    public sealed class TabGroupAttribute : Attribute
     {
         public TabGroupAttribute(string tab) { }
     }
 
-    public sealed partial class PropertyOrderAttribute : Attribute
+    public sealed class PropertyOrderAttribute : Attribute
     {
         public PropertyOrderAttribute(float order) { }
     }
 
-    public sealed partial class InfoBoxAttribute : Attribute
+    public sealed class InfoBoxAttribute : Attribute
     {
         public InfoMessageType InfoMessageType;
         public string VisibleIf;
         public InfoBoxAttribute(string message) { }
     }
 
-    public sealed partial class LabelTextAttribute : Attribute
+    public sealed class LabelTextAttribute : Attribute
     {
         public LabelTextAttribute(string text) { }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
-    public sealed partial class InlineButtonAttribute : Attribute
+    public sealed class InlineButtonAttribute : Attribute
     {
         public InlineButtonAttribute(string memberMethod, string label = null) { }
     }
 
-    public sealed partial class OnValueChangedAttribute : Attribute
+    public sealed class OnValueChangedAttribute : Attribute
     {
         public OnValueChangedAttribute(string methodName) { }
     }
 
-    public sealed partial class ValueDropdownAttribute : Attribute
+    public sealed class ValueDropdownAttribute : Attribute
     {
         public bool DoubleClickToConfirm;
         public ValueDropdownAttribute(string memberName) { }
     }
 
-    public sealed partial class InlineEditorAttribute : Attribute
+    public sealed class InlineEditorAttribute : Attribute
     {
         public InlineEditorObjectFieldModes ObjectFieldMode;
     }

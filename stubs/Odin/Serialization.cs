@@ -6,20 +6,20 @@ using System;
 namespace Sirenix.Serialization
 {
     /// <summary>Marks a member for Odin serialization (a marker here).</summary>
-    public sealed partial class OdinSerializeAttribute : Attribute { }
+    public sealed class OdinSerializeAttribute : Attribute { }
 
     /// <summary>The data Odin keeps for an object's Odin-serialized members.</summary>
     [Serializable]
-    public partial struct SerializationData { }
+    public struct SerializationData { }
 
     /// <summary>An object that keeps its Odin data for prefab serialization.</summary>
-    public partial interface ISupportsPrefabSerialization
+    public interface ISupportsPrefabSerialization
     {
         SerializationData SerializationData { get; set; }
     }
 
     /// <summary>Writes and reads an object's Odin data: nothing to do here.</summary>
-    public static partial class UnitySerializationUtility
+    public static class UnitySerializationUtility
     {
         public static void SerializeUnityObject(UnityEngine.Object unityObject, ref SerializationData data) { }
 

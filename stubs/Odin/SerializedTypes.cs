@@ -5,11 +5,11 @@ using System.Collections.Generic;
 namespace Sirenix.OdinInspector
 {
     /// <summary>A MonoBehaviour whose fields Odin serializes.</summary>
-    public abstract partial class SerializedMonoBehaviour : UnityEngine.MonoBehaviour { }
+    public abstract class SerializedMonoBehaviour : UnityEngine.MonoBehaviour { }
 
     /// <summary>A ScriptableObject whose fields Odin serializes.</summary>
-    public abstract partial class SerializedScriptableObject : UnityEngine.ScriptableObject { }
+    public abstract class SerializedScriptableObject : UnityEngine.ScriptableObject { }
 
     /// <summary>The values a ValueDropdown offers.</summary>
-    public partial class ValueDropdownList<T> : List<T> { }
+    public class ValueDropdownList<T> : List<T> { }
 }

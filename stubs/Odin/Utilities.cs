@@ -9,7 +9,7 @@ namespace Sirenix.Utilities
 {
     /// <summary>Names the folder of a GlobalConfig asset; in a build it loads from the Resources part of it.</summary>
     [AttributeUsage(AttributeTargets.Class)]
-    public sealed partial class GlobalConfigAttribute : Attribute
+    public sealed class GlobalConfigAttribute : Attribute
     {
         internal readonly string m_AssetPath;
         public bool UseAsset;
@@ -24,7 +24,7 @@ namespace Sirenix.Utilities
     /// A config asset with one shared instance: the asset in Resources at the attribute's folder
     /// (the part after "Resources/") named as the type; without one, Instance makes a new one.
     /// </summary>
-    public abstract partial class GlobalConfig<T> : ScriptableObject where T : GlobalConfig<T>, new()
+    public abstract class GlobalConfig<T> : ScriptableObject where T : GlobalConfig<T>, new()
     {
         static T s_Instance;
 
@@ -62,7 +62,7 @@ namespace Sirenix.Utilities
         }
     }
 
-    public static partial class LinqExtensions
+    public static class LinqExtensions
     {
         /// <summary>Calls action on each item, and returns the source.</summary>
         public static IEnumerable<T> ForEach<T>(this IEnumerable<T> source, Action<T> action)

@@ -2,7 +2,7 @@
 namespace TMPro
 {
     /// <summary>A text shown in the world; only its string is kept (nothing is drawn).</summary>
-    public partial class TextMeshPro : UnityEngine.MonoBehaviour
+    public class TextMeshPro : UnityEngine.MonoBehaviour
     {
         public string text { get; set; }
     }

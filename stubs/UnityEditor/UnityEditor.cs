@@ -2,7 +2,7 @@
 // editor runs here, so the namespace holds nothing the game can reach.
 namespace UnityEditor
 {
-    internal static partial class EditorNamespace
+    internal static class EditorNamespace
     {
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine: Application, Debug, Time, Screen, Input, SystemInfo, Resources
-// and LayerMask, answered from the state the host sets through EngineHost.
+// and LayerMask, answered from the engine's state and what the host sets through EngineHost.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
@@ -10,13 +10,12 @@ namespace UnityEngine
     public enum LogType
     {
         Error = 0,
-        Assert = 1,
         Warning = 2,
         Log = 3,
         Exception = 4
     }
 
-    public static partial class Application
+    public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
 
@@ -38,10 +37,9 @@ namespace UnityEngine
     }
 
     /// <summary>Each message is one Console.Out line (warnings and errors marked) and an Application.logMessageReceived event.</summary>
-    public static partial class Debug
+    public static class Debug
     {
         public static void Log(object message) => Write(message, LogType.Log);
-        public static void Log(object message, Object context) => Write(message, LogType.Log);
         public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Log);
         public static void LogWarning(object message) => Write(message, LogType.Warning);
         public static void LogWarningFormat(string format, params object[] args) => Write(string.Format(format, args), LogType.Warning);
@@ -68,12 +66,11 @@ namespace UnityEngine
     /// Simulated time: every frame lasts 1/60 s unscaled (deltaTime = 1/60 × timeScale); fixed steps of
     /// fixedDeltaTime; realtimeSinceStartup is the unscaled simulated time, so runs are deterministic.
     /// </summary>
-    public static partial class Time
+    public static class Time
     {
-        public static float time => (float)(Engine.s_InFixedStep ? Engine.s_FixedTime : Engine.s_Time);
-        public static float deltaTime => Engine.s_InFixedStep ? Engine.s_FixedDeltaTime : Engine.k_FrameTime * Engine.s_TimeScale;
+        public static float deltaTime => Engine.s_InFixedStep ? Engine.k_FixedDeltaTime : Engine.k_FrameTime * Engine.s_TimeScale;
         public static float unscaledDeltaTime => Engine.k_FrameTime;
-        public static float realtimeSinceStartup => (float)Engine.s_RealTime;
+        public static float realtimeSinceStartup => (float)Engine.s_UnscaledTime;
 
         public static float timeScale
         {
@@ -81,38 +78,32 @@ namespace UnityEngine
             set { Engine.s_TimeScale = Math.Max(0f, value); }
         }
 
-        public static float fixedDeltaTime
-        {
-            get { return Engine.s_FixedDeltaTime; }
-            set { Engine.s_FixedDeltaTime = Math.Max(0.0001f, value); }
-        }
+        public static float fixedDeltaTime => Engine.k_FixedDeltaTime;
     }
 
-    public static partial class Screen
+    public static class Screen
     {
-        public static int width => Engine.s_ScreenWidth;
-        public static int height => Engine.s_ScreenHeight;
+        public static int width => 1080;
+        public static int height => 1920;
     }
 
-    public static partial class Input
+    public static class Input
     {
         public static Vector3 mousePosition => Engine.s_MousePosition;
         public static bool GetKeyDown(KeyCode key) => Engine.s_KeysDown.Contains(key);
-        public static bool GetKey(KeyCode key) => Engine.s_KeysDown.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => Engine.s_KeysUp.Contains(key);
     }
 
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        E = 101,
+        Q = 113,
+        R = 114,
+        T = 116,
+        W = 119
     }
 
-    public static partial class SystemInfo
+    public static class SystemInfo
     {
         static string s_DeviceId;
 
@@ -137,7 +128,7 @@ namespace UnityEngine
     }
 
     /// <summary>Answers what the host registered with EngineHost.RegisterResource.</summary>
-    public static partial class Resources
+    public static class Resources
     {
         public static T Load<T>(string path) where T : Object => Load(path) as T;
 
@@ -154,18 +145,9 @@ namespace UnityEngine
         }
     }
 
-    public partial struct LayerMask
+    public struct LayerMask
     {
         /// <summary>The name the host gave the layer, else an empty string.</summary>
         public static string LayerToName(int layer) => Engine.s_LayerNames.TryGetValue(layer, out string name) ? name : string.Empty;
-
-        /// <summary>The layer the host gave that name, else -1.</summary>
-        public static int NameToLayer(string layerName)
-        {
-            foreach (KeyValuePair<int, string> pair in Engine.s_LayerNames)
-                if (pair.Value == layerName)
-                    return pair.Key;
-            return -1;
-        }
     }
 }

@@ -4,90 +4,72 @@ using System;
 
 namespace UnityEngine
 {
-    public sealed partial class SerializeField : Attribute
+    public sealed class SerializeField : Attribute
     {
     }
 
-    public sealed partial class HideInInspector : Attribute
+    public sealed class HideInInspector : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public abstract partial class PropertyAttribute : Attribute
+    public abstract class PropertyAttribute : Attribute
     {
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-    public partial class HeaderAttribute : PropertyAttribute
+    public class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public partial class TooltipAttribute : PropertyAttribute
+    public class TooltipAttribute : PropertyAttribute
     {
-        public readonly string tooltip;
-
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public TooltipAttribute(string tooltip) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public sealed partial class RangeAttribute : PropertyAttribute
+    public sealed class RangeAttribute : PropertyAttribute
     {
-        public readonly float min;
-        public readonly float max;
-
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-    public partial class SpaceAttribute : PropertyAttribute
+    public class SpaceAttribute : PropertyAttribute
     {
-        public readonly float height;
-
-        public SpaceAttribute() { height = 8f; }
-        public SpaceAttribute(float height) { this.height = height; }
+        public SpaceAttribute() { }
+        public SpaceAttribute(float height) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public sealed partial class MultilineAttribute : PropertyAttribute
+    public sealed class MultilineAttribute : PropertyAttribute
     {
-        public readonly int lines;
-
-        public MultilineAttribute() { lines = 3; }
-        public MultilineAttribute(int lines) { this.lines = lines; }
     }
 
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
-    public sealed partial class ContextMenu : Attribute
+    public sealed class ContextMenu : Attribute
     {
-        public readonly string menuItem;
-
-        public ContextMenu(string itemName) { menuItem = itemName; }
+        public ContextMenu(string itemName) { }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = false)]
-    public sealed partial class CreateAssetMenuAttribute : Attribute
+    public sealed class CreateAssetMenuAttribute : Attribute
     {
         public string menuName { get; set; }
         public string fileName { get; set; }
-        public int order { get; set; }
     }
 
-    /// <summary>AddComponent first adds the listed components the object lacks.</summary>
+    /// <summary>AddComponent first adds the listed component when the object lacks it.</summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public sealed partial class RequireComponent : Attribute
+    public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
 
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 
-    public partial interface ISerializationCallbackReceiver
+    public interface ISerializationCallbackReceiver
     {
         void OnBeforeSerialize();
         void OnAfterDeserialize();

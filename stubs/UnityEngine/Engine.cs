@@ -11,15 +11,15 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     /// <summary>What the host (the player, the scene files, the device) does to the engine.</summary>
-    public static partial class EngineHost
+    public static class EngineHost
     {
         /// <summary>Registers a scene; its build index is the order of registration. The build runs when the scene loads.</summary>
         public static void RegisterScene(string i_Name, Action i_Build) => Engine.s_Registered.Add(new Engine.RegisteredScene { Name = i_Name, Build = i_Build });
 
         /// <summary>
-        /// Runs one frame: scene loads (the first frame loads build index 0 when nothing was asked) →
-        /// Start → fixed steps (FixedUpdate, physics) → Update → tweens → Invoke → coroutines →
-        /// main-thread posts → LateUpdate → Destroy → key presses cleared. Does nothing after a quit.
+        /// Runs one frame: scene loads → Start → fixed steps (FixedUpdate, physics) → Update → tweens →
+        /// Invoke → coroutines → main-thread posts → LateUpdate → Destroy → key presses cleared. Does
+        /// nothing after a quit.
         /// </summary>
         public static void RunFrame() => Engine.RunFrame();
 
@@ -49,16 +49,10 @@ namespace UnityEngine
 
         public static void SetLayerName(int i_Layer, string i_Name) => Engine.s_LayerNames[i_Layer] = i_Name;
 
-        public static void SetScreenSize(int i_Width, int i_Height)
-        {
-            Engine.s_ScreenWidth = i_Width;
-            Engine.s_ScreenHeight = i_Height;
-        }
-
         public static void SetMousePosition(Vector3 i_Position) => Engine.s_MousePosition = i_Position;
 
-        /// <summary>The key reads as pressed (GetKeyDown and GetKey) during the next frame, and released (GetKeyUp) in the one after.</summary>
-        public static void PressKey(KeyCode i_Key) => Engine.s_KeysPressed.Add(i_Key);
+        /// <summary>The key reads as pressed (GetKeyDown) during the next frame.</summary>
+        public static void PressKey(KeyCode i_Key) => Engine.s_KeysDown.Add(i_Key);
 
         /// <summary>Sends OnApplicationPause(paused) to the components of active objects.</summary>
         public static void SetApplicationPause(bool i_Paused) => Engine.Broadcast("OnApplicationPause", i_Paused);
@@ -67,25 +61,23 @@ namespace UnityEngine
         public static void SetApplicationFocus(bool i_Focused) => Engine.Broadcast("OnApplicationFocus", i_Focused);
     }
 
-    internal static partial class Engine
+    internal static class Engine
     {
         internal const float k_FrameTime = 1f / 60f;
 
-        internal sealed partial class RegisteredScene
+        internal sealed class RegisteredScene
         {
             public string Name;
             public Action Build;
         }
 
-        internal sealed partial class SceneData
+        internal sealed class SceneData
         {
-            public int Handle;
             public string Name;
-            public int BuildIndex = -1;
             public bool IsLoaded;
         }
 
-        sealed partial class SceneOp
+        sealed class SceneOp
         {
             public bool Load;
             public string Name;
@@ -94,7 +86,7 @@ namespace UnityEngine
             public AsyncOperation Operation;
         }
 
-        sealed partial class InvokeEntry
+        sealed class InvokeEntry
         {
             public MonoBehaviour Owner;
             public string Name;
@@ -102,7 +94,7 @@ namespace UnityEngine
             public long Order;
         }
 
-        sealed partial class MainThreadContext : SynchronizationContext
+        sealed class MainThreadContext : SynchronizationContext
         {
             public override void Post(SendOrPostCallback d, object state) => s_Posts.Enqueue(() => d(state));
             public override void Send(SendOrPostCallback d, object state) => d(state);
@@ -110,12 +102,11 @@ namespace UnityEngine
         }
 
         // Objects
-        [ThreadStatic] internal static GameObject s_ConstructingFor;
         static long s_Serial;
         internal static readonly List<GameObject> s_GameObjects = new List<GameObject>();
         internal static readonly List<ScriptableObject> s_ScriptableObjects = new List<ScriptableObject>();
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
-        static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> s_DestroyQueue = new List<Object>();
 
         // Scenes
         internal static readonly List<RegisteredScene> s_Registered = new List<RegisteredScene>();
@@ -124,17 +115,15 @@ namespace UnityEngine
         static SceneData s_DontDestroyScene;
         static SceneData s_BuildScene;
         static readonly List<SceneOp> s_SceneOps = new List<SceneOp>();
-        static int s_SceneHandles;
-        static bool s_AnySceneRequested;
         static bool s_Building;
         static List<MonoBehaviour> s_Held = new List<MonoBehaviour>();
 
         // Time
-        internal static double s_Time, s_UnscaledTime, s_RealTime, s_FixedTime;
+        internal static double s_Time, s_UnscaledTime, s_FixedTime;
         internal static long s_FrameCount;
         internal static bool s_InFixedStep;
         internal static float s_TimeScale = 1f;
-        internal static float s_FixedDeltaTime = 0.02f;
+        internal const float k_FixedDeltaTime = 0.02f;
 
         // Invokes, coroutines, posts
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
@@ -148,11 +137,8 @@ namespace UnityEngine
         internal static string s_PersistentDataPath = string.Empty;
         internal static readonly Dictionary<string, Object> s_Resources = new Dictionary<string, Object>();
         internal static readonly Dictionary<int, string> s_LayerNames = new Dictionary<int, string>();
-        internal static int s_ScreenWidth = 1080, s_ScreenHeight = 1920;
         internal static Vector3 s_MousePosition;
-        internal static readonly HashSet<KeyCode> s_KeysPressed = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> s_KeysUp = new HashSet<KeyCode>();
 
         // Reflection caches
         static readonly Dictionary<Type, int> s_ExecutionOrders = new Dictionary<Type, int>();
@@ -168,24 +154,20 @@ namespace UnityEngine
             if (s_FrameCount > 0)
             {
                 s_UnscaledTime += k_FrameTime;
-                s_RealTime = s_UnscaledTime;
                 s_Time += k_FrameTime * s_TimeScale;
             }
             s_FrameCount++;
-            s_KeysDown.Clear();
-            s_KeysDown.UnionWith(s_KeysPressed);
-            s_KeysPressed.Clear();
 
             ProcessSceneOps();
             CallStart();
-            while (s_FixedTime + s_FixedDeltaTime <= s_Time + 1e-7)
+            while (s_FixedTime + k_FixedDeltaTime <= s_Time + 1e-7)
             {
-                s_FixedTime += s_FixedDeltaTime;
+                s_FixedTime += k_FixedDeltaTime;
                 s_InFixedStep = true;
                 try
                 {
                     SendToStarted("FixedUpdate");
-                    Physics.Step(s_FixedDeltaTime);
+                    Physics.Step(k_FixedDeltaTime);
                 }
                 finally
                 {
@@ -193,15 +175,13 @@ namespace UnityEngine
                 }
             }
             SendToStarted("Update");
-            UpdateTweens();
+            DG.Tweening.DOTween.ManualUpdate(Time.deltaTime, Time.unscaledDeltaTime);
             RunInvokes();
             RemoteSettings.Tick();
             RunCoroutines();
             RunPosts();
             SendToStarted("LateUpdate");
             ProcessDestroyQueue();
-            s_KeysUp.Clear();
-            s_KeysUp.UnionWith(s_KeysDown);
             s_KeysDown.Clear();
         }
 
@@ -238,18 +218,6 @@ namespace UnityEngine
                     Send(mb, message, argument);
         }
 
-        static void UpdateTweens()
-        {
-            try
-            {
-                DG.Tweening.DOTween.ManualUpdate(Time.deltaTime, Time.unscaledDeltaTime);
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-        }
-
         static void RunPosts()
         {
             int count = s_Posts.Count;
@@ -282,8 +250,6 @@ namespace UnityEngine
         internal static void Reset()
         {
             s_SceneOps.Clear();
-            s_Invokes.Clear();
-            s_Coroutines.Clear();
             foreach (GameObject go in s_GameObjects.ToArray())
                 if (!go.m_Destroyed && go.m_Transform != null && go.m_Transform.m_Parent == null)
                     DestroyNow(go);
@@ -299,21 +265,17 @@ namespace UnityEngine
             s_Registered.Clear();
             s_LoadedScenes.Clear();
             s_ActiveScene = s_DontDestroyScene = s_BuildScene = null;
-            s_AnySceneRequested = s_Building = false;
+            s_Building = false;
             s_Held = new List<MonoBehaviour>();
-            s_Time = s_UnscaledTime = s_RealTime = s_FixedTime = 0;
+            s_Time = s_UnscaledTime = s_FixedTime = 0;
             s_FrameCount = 0;
             s_InFixedStep = false;
             s_TimeScale = 1f;
-            s_FixedDeltaTime = 0.02f;
             s_HasQuit = false;
             s_Resources.Clear();
             s_LayerNames.Clear();
             s_MousePosition = Vector3.zero;
-            s_KeysPressed.Clear();
             s_KeysDown.Clear();
-            s_KeysUp.Clear();
-            Application.targetFrameRate = -1;
             Random.ResetState();
             RemoteSettings.ResetState();
             Physics.ResetState();
@@ -330,7 +292,7 @@ namespace UnityEngine
             MethodInfo method = FindMethod(target.GetType(), message, args.Length);
             if (method == null)
                 return;
-            ParameterInfo[] parameters = method.GetParameters();
+            ParameterInfo[] parameters = args.Length == 0 ? Array.Empty<ParameterInfo>() : method.GetParameters();
             if (parameters.Length == 0)
                 Call(target, method, Array.Empty<object>());
             else if (args[0] == null || parameters[0].ParameterType.IsInstanceOfType(args[0]))
@@ -407,21 +369,7 @@ namespace UnityEngine
 
         internal static Component CreateComponent(GameObject go, Type type)
         {
-            GameObject previous = s_ConstructingFor;
-            s_ConstructingFor = go;
-            Component component;
-            try
-            {
-                component = (Component)Activator.CreateInstance(type, true);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException ?? e;
-            }
-            finally
-            {
-                s_ConstructingFor = previous;
-            }
+            Component component = (Component)Activator.CreateInstance(type, true);
             component.m_GameObject = go;
             component.m_Serial = ++s_Serial;
             go.m_Components.Add(component);
@@ -439,13 +387,8 @@ namespace UnityEngine
                 return null;
             }
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                {
-                    if (required == typeof(RectTransform))
-                        MakeRectTransform(go);
-                    else if (required != null && go.GetComponent(required) == null)
-                        AddComponent(go, required);
-                }
+                if (go.GetComponent(require.m_Type0) == null)
+                    AddComponent(go, require.m_Type0);
 
             Component component = CreateComponent(go, type);
             if (component is MonoBehaviour mb)
@@ -463,30 +406,6 @@ namespace UnityEngine
                 }
             }
             return component;
-        }
-
-        /// <summary>Replaces a plain Transform with a RectTransform of the same pose and place in the hierarchy, as Unity does for UI components.</summary>
-        static void MakeRectTransform(GameObject go)
-        {
-            Transform old = go.m_Transform;
-            if (old is RectTransform)
-                return;
-            RectTransform rect = (RectTransform)CreateComponent(go, typeof(RectTransform));
-            go.m_Components.RemoveAll(x => ReferenceEquals(x, rect) || ReferenceEquals(x, old));
-            go.m_Components.Insert(0, rect);
-            rect.localPosition = old.localPosition;
-            rect.localRotation = old.localRotation;
-            rect.localScale = old.localScale;
-            rect.m_Parent = old.m_Parent;
-            if (old.m_Parent != null)
-                old.m_Parent.m_Children[old.m_Parent.m_Children.FindIndex(x => ReferenceEquals(x, old))] = rect;
-            foreach (Transform child in old.m_Children)
-            {
-                child.m_Parent = rect;
-                rect.m_Children.Add(child);
-            }
-            go.m_Transform = rect;
-            old.m_Destroyed = true;
         }
 
         internal static ScriptableObject CreateScriptableObject(Type type)
@@ -512,21 +431,10 @@ namespace UnityEngine
         /// <summary>An object's active-in-hierarchy state changed: coroutines of deactivated behaviours stop, and OnDisable, Awake and OnEnable run as due.</summary>
         internal static void HierarchyActivationChanged(GameObject go)
         {
-            List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-            CollectBehaviours(go, behaviours);
+            MonoBehaviour[] behaviours = go.GetComponentsInChildren<MonoBehaviour>(true);
             if (!go.activeInHierarchy)
-                foreach (MonoBehaviour mb in behaviours)
-                    StopCoroutines(mb, c => true);
+                StopCoroutines(c => !c.m_Owner.m_GameObject.activeInHierarchy);
             Refresh(behaviours);
-        }
-
-        static void CollectBehaviours(GameObject go, List<MonoBehaviour> result)
-        {
-            foreach (Component c in go.m_Components.ToArray())
-                if (c is MonoBehaviour mb && !mb.m_Destroyed)
-                    result.Add(mb);
-            foreach (Transform child in go.m_Transform.m_Children.ToArray())
-                CollectBehaviours(child.m_GameObject, result);
         }
 
         /// <summary>
@@ -534,7 +442,7 @@ namespace UnityEngine
         /// active and enabled (hierarchy order), then Awake (first activation) and OnEnable in
         /// execution order, each re-checked just before it is sent.
         /// </summary>
-        static void Refresh(List<MonoBehaviour> behaviours)
+        static void Refresh(IEnumerable<MonoBehaviour> behaviours)
         {
             List<MonoBehaviour> enable = new List<MonoBehaviour>();
             foreach (MonoBehaviour mb in behaviours)
@@ -593,28 +501,18 @@ namespace UnityEngine
                         yield return asset;
         }
 
-        internal static void QueueDestroy(Object obj, float delay)
+        internal static void QueueDestroy(Object obj)
         {
-            if (obj == null)
-                return;
-            s_DestroyQueue.Add(new KeyValuePair<Object, double>(obj, s_Time + Math.Max(0f, delay)));
+            if (obj != null)
+                s_DestroyQueue.Add(obj);
         }
 
         static void ProcessDestroyQueue()
         {
             for (int pass = 0; pass < 8 && s_DestroyQueue.Count > 0; pass++)
             {
-                List<Object> due = new List<Object>();
-                for (int i = 0; i < s_DestroyQueue.Count; i++)
-                {
-                    if (s_DestroyQueue[i].Value <= s_Time + 1e-7)
-                    {
-                        due.Add(s_DestroyQueue[i].Key);
-                        s_DestroyQueue.RemoveAt(i--);
-                    }
-                }
-                if (due.Count == 0)
-                    return;
+                Object[] due = s_DestroyQueue.ToArray();
+                s_DestroyQueue.Clear();
                 foreach (Object obj in due)
                     DestroyNow(obj);
             }
@@ -627,26 +525,15 @@ namespace UnityEngine
                 return;
             if (obj is GameObject go)
             {
-                List<GameObject> all = new List<GameObject>();
-                CollectHierarchy(go, all);
-                List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-                CollectBehaviours(go, behaviours);
-                foreach (MonoBehaviour mb in behaviours)
-                    if (mb.m_OnEnableCalled)
-                    {
-                        mb.m_OnEnableCalled = false;
-                        Send(mb, "OnDisable");
-                    }
-                foreach (MonoBehaviour mb in behaviours)
-                    if (mb.m_Awoken && !mb.m_Destroyed)
-                        Send(mb, "OnDestroy");
-                foreach (GameObject g in all)
+                Transform[] all = go.GetComponentsInChildren<Transform>(true);
+                SendDestroyMessages(go.GetComponentsInChildren<MonoBehaviour>(true));
+                foreach (Transform t in all)
                 {
-                    foreach (Component c in g.m_Components)
-                        MarkDestroyed(c);
-                    s_GameObjects.RemoveAll(x => ReferenceEquals(x, g));
-                    g.m_Destroyed = true;
+                    foreach (Component c in t.m_GameObject.m_Components)
+                        c.m_Destroyed = true;
+                    t.m_GameObject.m_Destroyed = true;
                 }
+                RemoveDestroyed();
                 go.m_Transform.m_Parent?.m_Children.RemoveAll(x => ReferenceEquals(x, go.m_Transform));
             }
             else if (obj is Transform)
@@ -656,17 +543,10 @@ namespace UnityEngine
             else if (obj is Component component)
             {
                 if (component is MonoBehaviour mb)
-                {
-                    if (mb.m_OnEnableCalled)
-                    {
-                        mb.m_OnEnableCalled = false;
-                        Send(mb, "OnDisable");
-                    }
-                    if (mb.m_Awoken && !mb.m_Destroyed)
-                        Send(mb, "OnDestroy");
-                }
-                MarkDestroyed(component);
-                component.m_GameObject?.m_Components.RemoveAll(x => ReferenceEquals(x, component));
+                    SendDestroyMessages(new[] { mb });
+                component.m_Destroyed = true;
+                RemoveDestroyed();
+                component.m_GameObject.m_Components.RemoveAll(x => ReferenceEquals(x, component));
             }
             else if (obj is ScriptableObject so)
             {
@@ -685,24 +565,28 @@ namespace UnityEngine
             }
         }
 
-        static void MarkDestroyed(Component c)
+        /// <summary>OnDisable to the enabled behaviours, then OnDestroy to the awake ones.</summary>
+        static void SendDestroyMessages(MonoBehaviour[] behaviours)
         {
-            if (c is MonoBehaviour mb)
-            {
-                s_Behaviours.RemoveAll(x => ReferenceEquals(x, mb));
-                CancelInvoke(mb, null);
-                StopCoroutines(mb, co => true);
-            }
-            if (c is Collider || c is Rigidbody)
-                Physics.Unregister(c);
-            c.m_Destroyed = true;
+            foreach (MonoBehaviour mb in behaviours)
+                if (mb.m_OnEnableCalled)
+                {
+                    mb.m_OnEnableCalled = false;
+                    Send(mb, "OnDisable");
+                }
+            foreach (MonoBehaviour mb in behaviours)
+                if (mb.m_Awoken && !mb.m_Destroyed)
+                    Send(mb, "OnDestroy");
         }
 
-        static void CollectHierarchy(GameObject go, List<GameObject> result)
+        /// <summary>Drops what was just destroyed from the engine's lists: objects, behaviours, their invokes and coroutines, physics.</summary>
+        static void RemoveDestroyed()
         {
-            result.Add(go);
-            foreach (Transform child in go.m_Transform.m_Children.ToArray())
-                CollectHierarchy(child.m_GameObject, result);
+            s_GameObjects.RemoveAll(g => g.m_Destroyed);
+            s_Behaviours.RemoveAll(mb => mb.m_Destroyed);
+            s_Invokes.RemoveAll(e => e.Owner.m_Destroyed);
+            StopCoroutines(c => c.m_Owner.m_Destroyed);
+            Physics.RemoveDestroyed();
         }
 
         #endregion
@@ -713,7 +597,7 @@ namespace UnityEngine
         {
             if (s_ActiveScene == null)
             {
-                s_ActiveScene = new SceneData { Handle = ++s_SceneHandles, Name = "Untitled", IsLoaded = true };
+                s_ActiveScene = new SceneData { Name = "Untitled", IsLoaded = true };
                 s_LoadedScenes.Add(s_ActiveScene);
             }
             return s_ActiveScene;
@@ -738,7 +622,7 @@ namespace UnityEngine
                 return;
             }
             if (s_DontDestroyScene == null)
-                s_DontDestroyScene = new SceneData { Handle = ++s_SceneHandles, Name = "DontDestroyOnLoad", IsLoaded = true };
+                s_DontDestroyScene = new SceneData { Name = "DontDestroyOnLoad", IsLoaded = true };
             go.m_Scene = s_DontDestroyScene;
         }
 
@@ -751,20 +635,19 @@ namespace UnityEngine
                 return null;
             }
             AsyncOperation operation = new AsyncOperation();
-            s_AnySceneRequested = true;
             s_SceneOps.Add(new SceneOp { Load = true, Name = registered.Name, BuildIndex = s_Registered.IndexOf(registered), Mode = mode, Operation = operation });
             return operation;
         }
 
-        internal static AsyncOperation RequestUnload(string name, int buildIndex)
+        internal static AsyncOperation RequestUnload(string name)
         {
-            if (FindLoaded(name, buildIndex) == null)
+            if (FindLoaded(name) == null)
             {
                 Debug.LogError("Scene to unload is invalid");
                 return null;
             }
             AsyncOperation operation = new AsyncOperation();
-            s_SceneOps.Add(new SceneOp { Load = false, Name = name, BuildIndex = buildIndex, Operation = operation });
+            s_SceneOps.Add(new SceneOp { Load = false, Name = name, Operation = operation });
             return operation;
         }
 
@@ -775,18 +658,16 @@ namespace UnityEngine
             return s_Registered.Find(r => r.Name == name);
         }
 
-        internal static SceneData FindLoaded(string name, int buildIndex)
+        internal static SceneData FindLoaded(string name)
         {
             foreach (SceneData scene in s_LoadedScenes)
-                if (scene.IsLoaded && (name != null ? scene.Name == name : scene.BuildIndex == buildIndex))
+                if (scene.IsLoaded && scene.Name == name)
                     return scene;
             return null;
         }
 
         static void ProcessSceneOps()
         {
-            if (!s_AnySceneRequested && s_Registered.Count > 0)
-                RequestLoad(null, 0, LoadSceneMode.Single);
             SceneOp[] ops = s_SceneOps.ToArray();
             s_SceneOps.Clear();
             foreach (SceneOp op in ops)
@@ -794,7 +675,7 @@ namespace UnityEngine
                 if (op.Load)
                     LoadNow(op);
                 else
-                    UnloadNow(FindLoaded(op.Name, op.BuildIndex));
+                    UnloadNow(FindLoaded(op.Name));
                 op.Operation.m_IsDone = true;
             }
         }
@@ -804,7 +685,7 @@ namespace UnityEngine
             if (op.Mode == LoadSceneMode.Single)
                 foreach (SceneData loaded in s_LoadedScenes.ToArray())
                     UnloadNow(loaded);
-            SceneData scene = new SceneData { Handle = ++s_SceneHandles, Name = op.Name, BuildIndex = op.BuildIndex };
+            SceneData scene = new SceneData { Name = op.Name };
             s_LoadedScenes.Add(scene);
             if (op.Mode == LoadSceneMode.Single || s_ActiveScene == null || !s_ActiveScene.IsLoaded)
                 s_ActiveScene = scene;
@@ -860,10 +741,7 @@ namespace UnityEngine
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string methodName) =>
-            s_Invokes.RemoveAll(e => e.Owner == (object)owner && (methodName == null || e.Name == methodName));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName) =>
-            s_Invokes.Exists(e => e.Owner == (object)owner && e.Name == methodName);
+            s_Invokes.RemoveAll(e => e.Owner == (object)owner && e.Name == methodName);
 
         static void RunInvokes()
         {
@@ -871,7 +749,7 @@ namespace UnityEngine
             due.Sort((a, b) => a.Due != b.Due ? a.Due.CompareTo(b.Due) : a.Order.CompareTo(b.Order));
             foreach (InvokeEntry entry in due)
             {
-                if (!s_Invokes.Remove(entry) || entry.Owner.m_Destroyed)
+                if (!s_Invokes.Remove(entry))
                     continue;
                 Call(entry.Owner, FindMethod(entry.Owner.GetType(), entry.Name, 0), Array.Empty<object>());
             }
@@ -897,37 +775,24 @@ namespace UnityEngine
                 return null;
             }
             Coroutine coroutine = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };
-            coroutine.m_Stack.Push(routine);
             s_Coroutines.Add(coroutine);
             Step(coroutine);
             return coroutine;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        internal static void StopCoroutines(Predicate<Coroutine> match)
         {
-            foreach (Coroutine c in s_Coroutines.ToArray())
-                if (c.m_Owner == (object)owner && match(c))
-                {
+            foreach (Coroutine c in s_Coroutines)
+                if (match(c))
                     c.m_Done = true;
-                    s_Coroutines.Remove(c);
-                }
+            s_Coroutines.RemoveAll(c => c.m_Done);
         }
 
         static void RunCoroutines()
         {
             foreach (Coroutine c in s_Coroutines.ToArray())
-            {
-                if (c.m_Done)
-                    continue;
-                if (c.m_Owner.m_Destroyed || !c.m_Owner.m_GameObject.activeInHierarchy)
-                {
-                    c.m_Done = true;
-                    s_Coroutines.Remove(c);
-                    continue;
-                }
-                if (c.m_WaitFrame < s_FrameCount && IsReady(c))
+                if (!c.m_Done && c.m_WaitFrame < s_FrameCount && IsReady(c))
                     Step(c);
-            }
         }
 
         static bool IsReady(Coroutine c)
@@ -937,54 +802,35 @@ namespace UnityEngine
                 case WaitForSeconds _: return s_Time + 1e-7 >= c.m_ResumeTime;
                 case CustomYieldInstruction custom: return !custom.keepWaiting;
                 case AsyncOperation operation: return operation.isDone;
-                case Coroutine inner: return inner.m_Done;
                 default: return true;
             }
         }
 
-        /// <summary>Advances the coroutine to its next yield; nested IEnumerators run in place; a stop from inside ends it at that yield.</summary>
+        /// <summary>Advances the coroutine to its next yield; a stop from inside ends it at that yield.</summary>
         static void Step(Coroutine c)
         {
-            while (!c.m_Done)
+            bool moved;
+            try
             {
-                IEnumerator top = c.m_Stack.Peek();
-                bool moved;
-                try
-                {
-                    moved = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                    moved = false;
-                    c.m_Stack.Clear();
-                }
-                if (c.m_Done)
-                    break;
-                if (!moved)
-                {
-                    if (c.m_Stack.Count > 0)
-                        c.m_Stack.Pop();
-                    if (c.m_Stack.Count == 0)
-                    {
-                        c.m_Done = true;
-                        break;
-                    }
-                    continue;
-                }
-                object yielded = top.Current;
-                if (yielded is IEnumerator nested && !(yielded is Coroutine))
-                {
-                    c.m_Stack.Push(nested);
-                    continue;
-                }
-                c.m_Wait = yielded;
-                c.m_WaitFrame = s_FrameCount;
-                if (yielded is WaitForSeconds wait)
-                    c.m_ResumeTime = s_Time + wait.m_Seconds;
+                moved = c.m_Root.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+                moved = false;
+            }
+            if (c.m_Done)
+                return;
+            if (!moved)
+            {
+                c.m_Done = true;
+                s_Coroutines.Remove(c);
                 return;
             }
-            s_Coroutines.Remove(c);
+            c.m_Wait = c.m_Root.Current;
+            c.m_WaitFrame = s_FrameCount;
+            if (c.m_Wait is WaitForSeconds wait)
+                c.m_ResumeTime = s_Time + wait.m_Seconds;
         }
 
         #endregion

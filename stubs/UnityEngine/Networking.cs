@@ -6,17 +6,17 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public partial class NetworkBehaviour : MonoBehaviour
+    public class NetworkBehaviour : MonoBehaviour
     {
     }
 
-    public partial class DownloadHandler
+    public class DownloadHandler
     {
         public string text { get; internal set; } = string.Empty;
     }
 
     /// <summary>A GET request; SendWebRequest starts it, and its operation is done when the answer (or the failure) is in.</summary>
-    public partial class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -37,11 +37,7 @@ namespace UnityEngine.Networking
                 try
                 {
                     using (HttpResponseMessage response = await s_Client.GetAsync(url).ConfigureAwait(false))
-                    {
                         downloadHandler.text = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
-                        if (!response.IsSuccessStatusCode)
-                            error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
-                    }
                 }
                 catch (Exception e)
                 {
@@ -52,11 +48,9 @@ namespace UnityEngine.Networking
             });
             return operation;
         }
-
-        public void Dispose() { }
     }
 
-    public partial class UnityWebRequestAsyncOperation : AsyncOperation
+    public class UnityWebRequestAsyncOperation : AsyncOperation
     {
         internal UnityWebRequestAsyncOperation() { }
     }

@@ -3,11 +3,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public partial class Object
+    public class Object
     {
         string m_Name = string.Empty;
         internal bool m_Destroyed;
@@ -15,10 +14,10 @@ namespace UnityEngine
         /// <summary>The name; a component's name is its GameObject's name.</summary>
         public string name
         {
-            get { return this is Component c && c.m_GameObject != null ? c.m_GameObject.name : m_Name; }
+            get { return this is Component c ? c.m_GameObject.name : m_Name; }
             set
             {
-                if (this is Component c && c.m_GameObject != null) c.m_GameObject.name = value;
+                if (this is Component c) c.m_GameObject.name = value;
                 else m_Name = value ?? string.Empty;
             }
         }
@@ -41,8 +40,8 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => m_Destroyed ? "null" : name + " (" + GetType().FullName + ")";
 
-        /// <summary>Destroys the object at the end of the frame (or after t seconds of game time).</summary>
-        public static void Destroy(Object obj, float t = 0f) => Engine.QueueDestroy(obj, t);
+        /// <summary>Destroys the object at the end of the frame.</summary>
+        public static void Destroy(Object obj) => Engine.QueueDestroy(obj);
 
         /// <summary>Moves the root of the object's hierarchy to the scene that scene loads never unload.</summary>
         public static void DontDestroyOnLoad(Object target) => Engine.DontDestroyOnLoad(target);
@@ -65,7 +64,7 @@ namespace UnityEngine
         }
     }
 
-    public partial class GameObject : Object
+    public class GameObject : Object
     {
         internal bool m_ActiveSelf = true;
         internal Transform m_Transform;
@@ -89,7 +88,6 @@ namespace UnityEngine
         }
 
         public Transform transform => m_Transform;
-        public GameObject gameObject => this;
         public int layer { get; set; }
 
         public string tag
@@ -104,8 +102,6 @@ namespace UnityEngine
 
         public bool activeInHierarchy =>
             !m_Destroyed && m_ActiveSelf && (m_Transform == null || m_Transform.m_Parent == null || m_Transform.m_Parent.m_GameObject.activeInHierarchy);
-
-        public Scene scene => new Scene(Engine.SceneOf(this));
 
         /// <summary>Activates or deactivates the object: OnEnable/OnDisable (and first Awake) run on the hierarchy whose active state changed.</summary>
         public void SetActive(bool value)
@@ -155,19 +151,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; t != null; t = t.m_Parent)
-            {
-                if (!t.m_GameObject.activeInHierarchy)
-                    continue;
-                foreach (Component c in t.m_GameObject.m_Components)
-                    if (!c.m_Destroyed && c is T found)
-                        return found;
-            }
-            return default(T);
-        }
-
         static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> result)
         {
             if (!includeInactive && !go.activeInHierarchy)
@@ -180,18 +163,13 @@ namespace UnityEngine
         }
     }
 
-    public partial class Component : Object
+    public class Component : Object
     {
         internal GameObject m_GameObject;
         internal long m_Serial;
 
-        protected Component()
-        {
-            m_GameObject = Engine.s_ConstructingFor;
-        }
-
         public GameObject gameObject => m_GameObject;
-        public Transform transform => m_GameObject?.m_Transform;
+        public Transform transform => m_GameObject.m_Transform;
 
         public string tag
         {
@@ -202,14 +180,11 @@ namespace UnityEngine
         public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
     }
 
-    public partial class Behaviour : Component
+    public class Behaviour : Component
     {
         internal bool m_Enabled = true;
 
@@ -222,15 +197,15 @@ namespace UnityEngine
                 if (m_Enabled == value)
                     return;
                 m_Enabled = value;
-                if (!m_Destroyed && m_GameObject != null)
+                if (!m_Destroyed)
                     Engine.RefreshBehaviour(this);
             }
         }
 
-        public bool isActiveAndEnabled => !m_Destroyed && m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy && (!(this is MonoBehaviour mb) || mb.m_OnEnableCalled);
+        public bool isActiveAndEnabled => !m_Destroyed && m_Enabled && m_GameObject.activeInHierarchy && (!(this is MonoBehaviour mb) || mb.m_OnEnableCalled);
     }
 
-    public partial class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Behaviour
     {
         internal bool m_Awoken;
         internal bool m_OnEnableCalled;
@@ -240,9 +215,7 @@ namespace UnityEngine
         /// <summary>Calls the named method (any access level) after <paramref name="time"/> seconds of game time.</summary>
         public void Invoke(string methodName, float time) => Engine.ScheduleInvoke(this, methodName, time);
 
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
         /// <summary>Runs the routine at once up to its first yield, then once a frame as its yields allow.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
@@ -250,12 +223,10 @@ namespace UnityEngine
         /// <summary>Starts the named IEnumerator method; StopCoroutine(name) stops only routines started this way.</summary>
         public Coroutine StartCoroutine(string methodName) => Engine.StartCoroutine(this, null, methodName);
 
-        public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(this, c => c.m_Root == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutines(this, c => c == routine);
-        public void StopCoroutine(string methodName) => Engine.StopCoroutines(this, c => c.m_MethodName == methodName);
+        public void StopCoroutine(string methodName) => Engine.StopCoroutines(c => c.m_Owner == (object)this && c.m_MethodName == methodName);
     }
 
-    public partial class ScriptableObject : Object
+    public class ScriptableObject : Object
     {
         internal bool m_Enabled;
 
@@ -265,17 +236,16 @@ namespace UnityEngine
         public static ScriptableObject CreateInstance(Type type) => Engine.CreateScriptableObject(type);
     }
 
-    public partial class YieldInstruction
+    public class YieldInstruction
     {
     }
 
     /// <summary>A running coroutine, as StartCoroutine returns it.</summary>
-    public sealed partial class Coroutine : YieldInstruction
+    public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
         internal IEnumerator m_Root;
         internal string m_MethodName;
-        internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal object m_Wait;
         internal long m_WaitFrame;
         internal double m_ResumeTime;
@@ -284,28 +254,19 @@ namespace UnityEngine
         internal Coroutine() { }
     }
 
-    public sealed partial class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds : YieldInstruction
     {
         internal readonly float m_Seconds;
 
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public abstract partial class CustomYieldInstruction
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
     }
 
-    public partial class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly double m_Until;
-
-        public WaitForSecondsRealtime(float time) { m_Until = Engine.s_RealTime + time; }
-
-        public override bool keepWaiting => Engine.s_RealTime + 1e-7 < m_Until;
-    }
-
-    public sealed partial class WaitUntil : CustomYieldInstruction
+    public sealed class WaitUntil : CustomYieldInstruction
     {
         readonly Func<bool> m_Predicate;
 
@@ -315,12 +276,10 @@ namespace UnityEngine
     }
 
     /// <summary>An operation (scene load/unload, web request) that finishes over later frames.</summary>
-    public partial class AsyncOperation : YieldInstruction
+    public class AsyncOperation : YieldInstruction
     {
         internal volatile bool m_IsDone;
 
-        public bool isDone => CheckDone();
-
-        internal virtual bool CheckDone() => m_IsDone;
+        public bool isDone => m_IsDone;
     }
 }

@@ -9,20 +9,16 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force = 0,
-        Impulse = 1,
-        VelocityChange = 2,
-        Acceleration = 5
+        Impulse = 1
     }
 
     public enum CollisionDetectionMode
     {
         Discrete = 0,
-        Continuous = 1,
-        ContinuousDynamic = 2,
-        ContinuousSpeculative = 3
+        ContinuousDynamic = 2
     }
 
-    public partial class Rigidbody : Component
+    public class Rigidbody : Component
     {
         internal Vector3 m_PendingVelocity;
         internal Vector3 m_PendingAcceleration;
@@ -31,8 +27,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
-        public bool useGravity { get; set; } = true;
         public bool isKinematic { get; set; }
         public CollisionDetectionMode collisionDetectionMode { get; set; }
 
@@ -44,35 +38,20 @@ namespace UnityEngine
 
         public void MovePosition(Vector3 position) => transform.position = position;
 
-        /// <summary>Adds to the velocity at the next physics step: Force and Acceleration over the step, Impulse and VelocityChange at once (Force and Impulse divided by mass). Kinematic bodies ignore forces.</summary>
+        /// <summary>Adds force / mass to the velocity at the next physics step: Force over the step, Impulse at once. Kinematic bodies ignore forces.</summary>
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic)
                 return;
-            float m = mass > 0f ? mass : 1f;
-            switch (mode)
-            {
-                case ForceMode.Force: m_PendingAcceleration += force / m; break;
-                case ForceMode.Acceleration: m_PendingAcceleration += force; break;
-                case ForceMode.Impulse: m_PendingVelocity += force / m; break;
-                case ForceMode.VelocityChange: m_PendingVelocity += force; break;
-            }
+            if (mode == ForceMode.Force)
+                m_PendingAcceleration += force / mass;
+            else
+                m_PendingVelocity += force / mass;
         }
     }
 
-    public partial struct Bounds
+    public class Collider : Component
     {
-        public Vector3 center;
-        public Vector3 extents;
-
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-
-        public Vector3 size => extents * 2f;
-    }
-
-    public partial class Collider : Component
-    {
-        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
 
         /// <summary>The Rigidbody on this object or its nearest parent that has one.</summary>
@@ -90,25 +69,21 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The world-space box that holds the collider.</summary>
-        public Bounds bounds => Physics.WorldBounds(this);
-
-        internal bool Live => !m_Destroyed && enabled && m_GameObject != null && m_GameObject.activeInHierarchy;
+        internal bool Live => !m_Destroyed && m_GameObject.activeInHierarchy;
     }
 
-    public partial class SphereCollider : Collider
+    public class SphereCollider : Collider
     {
-        public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
     }
 
-    public partial class BoxCollider : Collider
+    public class BoxCollider : Collider
     {
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
     }
 
-    public partial struct ContactPoint
+    public struct ContactPoint
     {
         internal Vector3 m_Point, m_Normal;
 
@@ -117,34 +92,27 @@ namespace UnityEngine
     }
 
     /// <summary>What OnCollisionEnter receives: the other side (its body's object when it has a body) and the contact.</summary>
-    public partial class Collision
+    public class Collision
     {
         internal Collider m_Collider;
-        internal Vector3 m_RelativeVelocity;
         internal ContactPoint[] m_Contacts;
 
         public Collider collider => m_Collider;
         public Rigidbody rigidbody => m_Collider.attachedRigidbody;
         public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : m_Collider.gameObject;
-        public Transform transform => gameObject.transform;
-        public Vector3 relativeVelocity => m_RelativeVelocity;
         public ContactPoint[] contacts => m_Contacts;
     }
 
-    public partial struct RaycastHit
+    public struct RaycastHit
     {
         internal Collider m_Collider;
-        internal Vector3 m_Point, m_Normal;
         internal float m_Distance;
 
         public Collider collider => m_Collider;
-        public Vector3 point => m_Point;
-        public Vector3 normal => m_Normal;
         public float distance => m_Distance;
-        public Transform transform => m_Collider?.transform;
     }
 
-    public static partial class Physics
+    public static class Physics
     {
         const float k_ContactSlop = 0.001f;
         static readonly List<Collider> s_Colliders = new List<Collider>();
@@ -152,7 +120,7 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> s_Contacts = new HashSet<(Collider, Collider)>();
         static HashSet<(Collider, Collider)> s_Triggers = new HashSet<(Collider, Collider)>();
 
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+        static readonly Vector3 s_Gravity = new Vector3(0f, -9.81f, 0f);
 
         /// <summary>The nearest collider (triggers too, as Unity's default) the ray meets within maxDistance; colliders holding the origin are ignored.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
@@ -163,15 +131,15 @@ namespace UnityEngine
                 return false;
             float best = maxDistance;
             bool found = false;
-            foreach (Collider c in s_Colliders.ToArray())
+            foreach (Collider c in s_Colliders)
             {
                 if (!c.Live)
                     continue;
-                if (RayHit(c, origin, dir, out float distance, out Vector3 normal) && distance <= best)
+                if (RayHit(c, origin, dir, out float distance) && distance <= best)
                 {
                     best = distance;
                     found = true;
-                    hitInfo = new RaycastHit { m_Collider = c, m_Distance = distance, m_Point = origin + dir * distance, m_Normal = normal };
+                    hitInfo = new RaycastHit { m_Collider = c, m_Distance = distance };
                 }
             }
             return found;
@@ -185,10 +153,10 @@ namespace UnityEngine
                 s_Bodies.Add(body);
         }
 
-        internal static void Unregister(Component c)
+        internal static void RemoveDestroyed()
         {
-            s_Colliders.RemoveAll(x => ReferenceEquals(x, c));
-            s_Bodies.RemoveAll(x => ReferenceEquals(x, c));
+            s_Colliders.RemoveAll(c => c.m_Destroyed);
+            s_Bodies.RemoveAll(b => b.m_Destroyed);
         }
 
         internal static void ResetState()
@@ -197,19 +165,27 @@ namespace UnityEngine
             s_Bodies.Clear();
             s_Contacts = new HashSet<(Collider, Collider)>();
             s_Triggers = new HashSet<(Collider, Collider)>();
-            gravity = new Vector3(0f, -9.81f, 0f);
         }
 
         #region Step
 
-        sealed partial class ContactInfo
+        sealed class ContactInfo
         {
             public Collider Sphere, Other;
-            public Vector3 Point, Normal, Velocity;
+            public Vector3 Point, Normal;
+        }
+
+        /// <summary>A world-space axis-aligned box.</summary>
+        struct Bounds
+        {
+            public Vector3 center;
+            public Vector3 extents;
+
+            public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
         }
 
         /// <summary>A live collider with its body and world box, taken once per step.</summary>
-        sealed partial class Shape
+        sealed class Shape
         {
             public Collider Collider;
             public Rigidbody Body;
@@ -220,12 +196,12 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             List<Shape> shapes = new List<Shape>();
-            foreach (Collider c in s_Colliders.ToArray())
+            foreach (Collider c in s_Colliders)
                 if (c.Live)
                     shapes.Add(new Shape { Collider = c, Body = c.attachedRigidbody, Box = WorldBounds(c) });
             Dictionary<(Collider, Collider), ContactInfo> contacts = new Dictionary<(Collider, Collider), ContactInfo>();
 
-            foreach (Rigidbody body in s_Bodies.ToArray())
+            foreach (Rigidbody body in s_Bodies)
             {
                 if (body.m_Destroyed || !body.gameObject.activeInHierarchy)
                     continue;
@@ -233,13 +209,12 @@ namespace UnityEngine
                 {
                     // A kinematic body is moved only by its transform: it reports no velocity.
                     body.m_PendingVelocity = body.m_PendingAcceleration = Vector3.zero;
-                    body.velocity = body.angularVelocity = Vector3.zero;
+                    body.velocity = Vector3.zero;
                     continue;
                 }
                 Vector3 v = body.velocity + body.m_PendingVelocity;
-                v += ((body.useGravity ? gravity : Vector3.zero) + body.m_PendingAcceleration) * dt;
+                v += (s_Gravity + body.m_PendingAcceleration) * dt;
                 v *= 1f / (1f + body.drag * dt);
-                body.angularVelocity *= 1f / (1f + body.angularDrag * dt);
                 body.m_PendingVelocity = body.m_PendingAcceleration = Vector3.zero;
                 body.velocity = v;
 
@@ -288,18 +263,15 @@ namespace UnityEngine
 
         static void ResolveSphere(Rigidbody body, SphereCollider sphere, List<Shape> solids, Dictionary<(Collider, Collider), ContactInfo> contacts)
         {
+            float radius = WorldRadius(sphere);
             foreach (Shape shape in solids)
             {
                 Collider other = shape.Collider;
-                if (!sphere.Live || !other.Live)
-                    continue;
-                Vector3 center = sphere.transform.TransformPoint(sphere.center);
-                float radius = WorldRadius(sphere);
+                Vector3 center = sphere.transform.position;
                 if (!BoxesTouch(new Bounds(center, Vector3.one * (2f * radius)), shape.Box, k_ContactSlop))
                     continue;
                 if (!SphereContact(center, radius, other, out Vector3 normal, out float depth, out Vector3 point) || depth < -k_ContactSlop)
                     continue;
-                Vector3 velocityBefore = body.velocity;
                 if (depth > 0f)
                     body.transform.position += normal * depth;
                 float into = Vector3.Dot(body.velocity, normal);
@@ -313,8 +285,7 @@ namespace UnityEngine
                         Sphere = sphere,
                         Other = other,
                         Point = point,
-                        Normal = normal,
-                        Velocity = velocityBefore - (shape.Body != null ? shape.Body.velocity : Vector3.zero)
+                        Normal = normal
                     };
                 }
             }
@@ -330,13 +301,11 @@ namespace UnityEngine
             Collision toSphere = new Collision
             {
                 m_Collider = info.Other,
-                m_RelativeVelocity = info.Velocity,
                 m_Contacts = new[] { new ContactPoint { m_Point = info.Point, m_Normal = info.Normal } }
             };
             Collision toOther = new Collision
             {
                 m_Collider = info.Sphere,
-                m_RelativeVelocity = -info.Velocity,
                 m_Contacts = new[] { new ContactPoint { m_Point = info.Point, m_Normal = -info.Normal } }
             };
             SendToSides("OnCollisionEnter", info.Sphere, toSphere);
@@ -426,7 +395,7 @@ namespace UnityEngine
             point = center;
             if (other is SphereCollider s)
             {
-                Vector3 c = s.transform.TransformPoint(s.center);
+                Vector3 c = s.transform.position;
                 float r = WorldRadius(s);
                 Vector3 d = center - c;
                 float distance = d.magnitude;
@@ -445,19 +414,21 @@ namespace UnityEngine
                 {
                     // The centre is inside: leave through the nearest face.
                     float best = float.MaxValue;
-                    localNormal = Vector3.up;
+                    int bestAxis = 0;
                     for (int axis = 0; axis < 3; axis++)
                     {
                         float gap = half[axis] - Math.Abs(local[axis]);
                         if (gap < best)
                         {
                             best = gap;
-                            localNormal = Vector3.zero;
-                            localNormal[axis] = local[axis] >= 0f ? 1f : -1f;
+                            bestAxis = axis;
                         }
                     }
+                    float side = local[bestAxis] >= 0f ? 1f : -1f;
+                    localNormal = Vector3.zero;
+                    localNormal[bestAxis] = side;
                     depth = radius + best;
-                    closest[ArgMax(localNormal)] = half[ArgMax(localNormal)] * Math.Sign(localNormal[ArgMax(localNormal)]);
+                    closest[bestAxis] = half[bestAxis] * side;
                 }
                 else
                 {
@@ -473,12 +444,10 @@ namespace UnityEngine
             return false;
         }
 
-        static int ArgMax(Vector3 v) => Math.Abs(v.x) >= Math.Abs(v.y) && Math.Abs(v.x) >= Math.Abs(v.z) ? 0 : Math.Abs(v.y) >= Math.Abs(v.z) ? 1 : 2;
-
         static bool Overlap(Collider a, Collider b)
         {
             if (a is SphereCollider sa)
-                return SphereContact(sa.transform.TransformPoint(sa.center), WorldRadius(sa), b, out _, out float depth, out _) && depth > 0f;
+                return SphereContact(sa.transform.position, WorldRadius(sa), b, out _, out float depth, out _) && depth > 0f;
             if (b is SphereCollider)
                 return Overlap(b, a);
             if (a is BoxCollider ba && b is BoxCollider bb)
@@ -493,33 +462,32 @@ namespace UnityEngine
             BoxFrame(b, out Vector3 cb, out Quaternion rb, out Vector3 hb);
             Vector3[] axesA = { ra * Vector3.right, ra * Vector3.up, ra * Vector3.forward };
             Vector3[] axesB = { rb * Vector3.right, rb * Vector3.up, rb * Vector3.forward };
-            List<Vector3> axes = new List<Vector3>(axesA);
-            axes.AddRange(axesB);
-            foreach (Vector3 u in axesA)
-                foreach (Vector3 w in axesB)
-                {
-                    Vector3 cross = Vector3.Cross(u, w);
-                    if (cross.sqrMagnitude > 1e-8f)
-                        axes.Add(cross.normalized);
-                }
             Vector3 d = cb - ca;
-            foreach (Vector3 axis in axes)
+            bool Separates(Vector3 axis) => Math.Abs(Vector3.Dot(d, axis)) >= Extent(axesA, ha, axis) + Extent(axesB, hb, axis);
+            for (int i = 0; i < 3; i++)
             {
-                float pa = ha.x * Math.Abs(Vector3.Dot(axesA[0], axis)) + ha.y * Math.Abs(Vector3.Dot(axesA[1], axis)) + ha.z * Math.Abs(Vector3.Dot(axesA[2], axis));
-                float pb = hb.x * Math.Abs(Vector3.Dot(axesB[0], axis)) + hb.y * Math.Abs(Vector3.Dot(axesB[1], axis)) + hb.z * Math.Abs(Vector3.Dot(axesB[2], axis));
-                if (Math.Abs(Vector3.Dot(d, axis)) >= pa + pb)
+                if (Separates(axesA[i]) || Separates(axesB[i]))
                     return false;
+                for (int j = 0; j < 3; j++)
+                {
+                    Vector3 cross = Vector3.Cross(axesA[i], axesB[j]);
+                    if (cross.sqrMagnitude > 1e-8f && Separates(cross.normalized))
+                        return false;
+                }
             }
             return true;
         }
 
-        static bool RayHit(Collider c, Vector3 origin, Vector3 dir, out float distance, out Vector3 normal)
+        /// <summary>Half the length of a box's shadow on the axis.</summary>
+        static float Extent(Vector3[] boxAxes, Vector3 half, Vector3 axis) =>
+            half.x * Math.Abs(Vector3.Dot(boxAxes[0], axis)) + half.y * Math.Abs(Vector3.Dot(boxAxes[1], axis)) + half.z * Math.Abs(Vector3.Dot(boxAxes[2], axis));
+
+        static bool RayHit(Collider c, Vector3 origin, Vector3 dir, out float distance)
         {
             distance = 0f;
-            normal = Vector3.up;
             if (c is SphereCollider s)
             {
-                Vector3 center = s.transform.TransformPoint(s.center);
+                Vector3 center = s.transform.position;
                 float r = WorldRadius(s);
                 Vector3 m = origin - center;
                 float cTerm = Vector3.Dot(m, m) - r * r;
@@ -530,7 +498,6 @@ namespace UnityEngine
                 if (b > 0f || disc < 0f)
                     return false;
                 distance = -b - (float)Math.Sqrt(disc);
-                normal = (origin + dir * distance - center).normalized;
                 return true;
             }
             if (c is BoxCollider box)
@@ -542,8 +509,6 @@ namespace UnityEngine
                 if (Math.Abs(o.x) < half.x && Math.Abs(o.y) < half.y && Math.Abs(o.z) < half.z)
                     return false;
                 float tMin = 0f, tMax = float.MaxValue;
-                int hitAxis = -1;
-                float hitSign = 0f;
                 for (int axis = 0; axis < 3; axis++)
                 {
                     if (Math.Abs(d[axis]) < 1e-8f)
@@ -554,49 +519,36 @@ namespace UnityEngine
                     }
                     float t1 = (-half[axis] - o[axis]) / d[axis];
                     float t2 = (half[axis] - o[axis]) / d[axis];
-                    float sign = -1f;
-                    if (t1 > t2)
-                    {
-                        float tmp = t1; t1 = t2; t2 = tmp;
-                        sign = 1f;
-                    }
-                    if (t1 > tMin)
-                    {
-                        tMin = t1;
-                        hitAxis = axis;
-                        hitSign = sign;
-                    }
-                    tMax = Math.Min(tMax, t2);
+                    tMin = Math.Max(tMin, Math.Min(t1, t2));
+                    tMax = Math.Min(tMax, Math.Max(t1, t2));
                     if (tMin > tMax)
                         return false;
                 }
-                if (hitAxis < 0)
+                if (tMin <= 0f)
                     return false;
-                Vector3 localNormal = Vector3.zero;
-                localNormal[hitAxis] = hitSign;
                 distance = tMin;
-                normal = rotation * localNormal;
                 return true;
             }
             return false;
         }
 
-        internal static Bounds WorldBounds(Collider c)
+        static Bounds WorldBounds(Collider c)
         {
             if (c is SphereCollider s)
             {
                 float r = WorldRadius(s);
-                return new Bounds(s.transform.TransformPoint(s.center), Vector3.one * (2f * r));
+                return new Bounds(s.transform.position, Vector3.one * (2f * r));
             }
             if (c is BoxCollider box)
             {
                 BoxFrame(box, out Vector3 center, out Quaternion rotation, out Vector3 half);
                 Vector3 extents = Vector3.zero;
-                foreach (Vector3 axis in new[] { Vector3.right, Vector3.up, Vector3.forward })
+                for (int i = 0; i < 3; i++)
                 {
+                    Vector3 axis = Vector3.zero;
+                    axis[i] = 1f;
                     Vector3 w = rotation * axis;
-                    float h = half[axis == Vector3.right ? 0 : axis == Vector3.up ? 1 : 2];
-                    extents += new Vector3(Math.Abs(w.x), Math.Abs(w.y), Math.Abs(w.z)) * h;
+                    extents += new Vector3(Math.Abs(w.x), Math.Abs(w.y), Math.Abs(w.z)) * half[i];
                 }
                 return new Bounds(center, extents * 2f);
             }

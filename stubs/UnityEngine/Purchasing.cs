@@ -9,24 +9,17 @@ namespace UnityEngine.Purchasing
 {
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        UserCancelled
     }
 
-    public partial class ProductDefinition
+    public class ProductDefinition
     {
         internal ProductDefinition(string id) { this.id = id; }
 
         public string id { get; }
     }
 
-    public partial class Product
+    public class Product
     {
         internal Product(string id) { definition = new ProductDefinition(id); }
 
@@ -34,7 +27,7 @@ namespace UnityEngine.Purchasing
     }
 
     /// <summary>The store stand-in: a product is paid for only when the test's own call marked it bought.</summary>
-    public static partial class StoreStandIn
+    public static class StoreStandIn
     {
         static readonly HashSet<string> s_Bought = new HashSet<string>();
 
@@ -46,15 +39,15 @@ namespace UnityEngine.Purchasing
     }
 
     /// <summary>Buys its product when the Button on its object is clicked; the store answers at the next main-thread point of a frame.</summary>
-    public partial class IAPButton : MonoBehaviour
+    public class IAPButton : MonoBehaviour
     {
         [Serializable]
-        public partial class OnPurchaseCompletedEvent : UnityEvent<Product>
+        public class OnPurchaseCompletedEvent : UnityEvent<Product>
         {
         }
 
         [Serializable]
-        public partial class OnPurchaseFailedEvent : UnityEvent<Product, PurchaseFailureReason>
+        public class OnPurchaseFailedEvent : UnityEvent<Product, PurchaseFailureReason>
         {
         }
 

@@ -1,11 +1,10 @@
 // Stands in for the Unity engine: cameras, renderers, materials, particles, sound and gizmos.
 // Nothing is drawn or heard; each keeps the state the game sets and reads.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial class Camera : Behaviour
+    public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
 
@@ -14,9 +13,11 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Object o in Engine.FindObjects(typeof(Camera), false))
-                    if (o is Camera c && c.enabled && c.CompareTag("MainCamera"))
-                        return c;
+                foreach (GameObject go in Engine.s_GameObjects)
+                    if (go.CompareTag("MainCamera") && go.activeInHierarchy)
+                        foreach (Component c in go.m_Components)
+                            if (c is Camera camera && !camera.m_Destroyed && camera.enabled)
+                                return camera;
                 return null;
             }
         }
@@ -39,53 +40,47 @@ namespace UnityEngine
         }
     }
 
-    public partial class Shader : Object
+    public class Shader : Object
     {
         Shader() { }
 
         public static Shader Find(string name) => new Shader { name = name };
     }
 
-    public partial class Material : Object
+    public class Material : Object
     {
-        readonly Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
-
         public Material(Shader shader) { name = shader != null ? shader.name : string.Empty; }
 
-        public void SetColor(string name, Color value) => m_Colors[name] = value;
-
-        public Color GetColor(string name) => m_Colors.TryGetValue(name, out Color c) ? c : Color.white;
+        public void SetColor(string name, Color value) { }
     }
 
-    public partial class Renderer : Component
+    public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public Material material { get; set; }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
+        public Material sharedMaterial { get; set; }
     }
 
-    public partial class MeshRenderer : Renderer
+    public class MeshRenderer : Renderer
     {
     }
 
-    public partial class SpriteRenderer : Renderer
+    public class SpriteRenderer : Renderer
     {
         public Color color { get; set; } = Color.white;
     }
 
-    public partial class Sprite : Object
+    public class Sprite : Object
     {
     }
 
-    public partial class ParticleSystem : Component
+    public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
 
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 
-    public partial class AudioClip : Object
+    public class AudioClip : Object
     {
         AudioClip() { }
 
@@ -96,38 +91,23 @@ namespace UnityEngine
             new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0f };
     }
 
-    /// <summary>Plays nothing: isPlaying is true for the clip's (or one-shot's) length of game time after Play, or from Play on when the clip has no length.</summary>
-    public partial class AudioSource : Behaviour
+    /// <summary>Plays nothing: isPlaying is true until the longest one-shot played has had its clip's length of game time.</summary>
+    public class AudioSource : Behaviour
     {
-        double m_PlayingUntil = -1;
-        bool m_Playing;
+        double m_PlayingUntil;
 
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
         public bool mute { get; set; }
 
-        public bool isPlaying => m_Playing && (m_PlayingUntil < 0 || Engine.s_Time < m_PlayingUntil);
-
-        public void Play()
-        {
-            m_Playing = true;
-            m_PlayingUntil = clip != null && clip.length > 0f ? Engine.s_Time + clip.length : -1;
-        }
+        public bool isPlaying => Engine.s_Time < m_PlayingUntil;
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
-            if (clip == null || clip.length <= 0f)
-                return;
-            double until = Engine.s_Time + clip.length;
-            if (!m_Playing || (m_PlayingUntil >= 0 && until > m_PlayingUntil))
-            {
-                m_Playing = true;
-                m_PlayingUntil = until;
-            }
+            if (clip != null)
+                m_PlayingUntil = Math.Max(m_PlayingUntil, Engine.s_Time + clip.length);
         }
     }
 
-    public static partial class Gizmos
+    public static class Gizmos
     {
         public static void DrawSphere(Vector3 center, float radius) { }
     }

@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    internal static partial class Serializer
+    internal static class Serializer
     {
         const int k_MaxDepth = 7;
 

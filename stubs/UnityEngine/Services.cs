@@ -12,7 +12,7 @@ namespace UnityEngine
     /// remote-config file can be read, its values are kept and Completed(true, true, 200) is raised.
     /// With no file nothing is raised. Get* read the last fetched values.
     /// </summary>
-    public static partial class RemoteSettings
+    public static class RemoteSettings
     {
         const double k_FetchSeconds = 0.5;
         static Dictionary<string, string> s_Values = new Dictionary<string, string>();
@@ -21,16 +21,13 @@ namespace UnityEngine
 
         public static event Action<bool, bool, int> Completed;
 
-        public static void ForceUpdate() => s_FetchDue = Engine.s_RealTime + k_FetchSeconds;
+        public static void ForceUpdate() => s_FetchDue = Engine.s_UnscaledTime + k_FetchSeconds;
 
         public static bool GetBool(string key, bool defaultValue = false) =>
             s_Values.TryGetValue(key, out string v) && bool.TryParse(v, out bool b) ? b : defaultValue;
 
         public static int GetInt(string key, int defaultValue = 0) =>
             s_Values.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
-
-        public static float GetFloat(string key, float defaultValue = 0f) =>
-            s_Values.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
 
         public static string GetString(string key, string defaultValue = "") =>
             s_Values.TryGetValue(key, out string v) ? v : defaultValue;
@@ -42,7 +39,7 @@ namespace UnityEngine
                 s_FirstFetchStarted = true;
                 ForceUpdate();
             }
-            if (s_FetchDue < 0 || Engine.s_RealTime + 1e-7 < s_FetchDue)
+            if (s_FetchDue < 0 || Engine.s_UnscaledTime + 1e-7 < s_FetchDue)
                 return;
             s_FetchDue = -1;
             if (!StandIns.RemoteConfigServer.TryFetch(out Dictionary<string, string> values))
@@ -60,17 +57,11 @@ namespace UnityEngine
     }
 
     /// <summary>A Java object on the device: each call is printed with its arguments and returns the default.</summary>
-    public partial class AndroidJavaObject
+    public class AndroidJavaObject
     {
         protected readonly string m_ClassName;
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            m_ClassName = className;
-            Print("new " + className, args);
-        }
-
-        internal AndroidJavaObject(string className, bool quiet) { m_ClassName = className; }
+        internal AndroidJavaObject(string className) { m_ClassName = className; }
 
         public void Call(string methodName, params object[] args) => Print(m_ClassName + "." + methodName, args);
 
@@ -85,7 +76,7 @@ namespace UnityEngine
         public override string ToString() => m_ClassName;
 
         T Answer<T>(string methodName) =>
-            typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(m_ClassName + "#" + methodName, true) : default(T);
+            typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(m_ClassName + "#" + methodName) : default(T);
 
         static void Print(string call, object[] args) =>
             Debug.Log("[Android] " + call + "(" + string.Join(", ", (args ?? new object[0]).Select(Format)) + ")");
@@ -94,8 +85,8 @@ namespace UnityEngine
             arg == null ? "null" : arg is string s ? "\"" + s + "\"" : Convert.ToString(arg, CultureInfo.InvariantCulture);
     }
 
-    public partial class AndroidJavaClass : AndroidJavaObject
+    public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className, true) { }
+        public AndroidJavaClass(string className) : base(className) { }
     }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
     /// Position, rotation and scale relative to the parent; world values are composed through the
     /// parent chain (point = parent(localPosition + localRotation * (localScale * p))).
     /// </summary>
-    public partial class Transform : Component
+    public class Transform : Component
     {
         internal Transform m_Parent;
         internal readonly List<Transform> m_Children = new List<Transform>();
@@ -34,18 +34,12 @@ namespace UnityEngine
             set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
         /// <summary>The world scale, as the product of the local scales (rotation skew ignored, as Unity's "lossy" value).</summary>
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -77,12 +71,6 @@ namespace UnityEngine
         {
             if (parent == m_Parent)
                 return;
-            for (Transform t = parent; t != null; t = t.m_Parent)
-                if (t == this)
-                {
-                    Debug.LogError("Cannot parent a transform to one of its own children.");
-                    return;
-                }
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
             Vector3 worldScale = lossyScale;
@@ -135,7 +123,7 @@ namespace UnityEngine
     /// A UI transform. Anchors and pivot sit at the parent's centre, so anchoredPosition is the local
     /// position's x and y.
     /// </summary>
-    public sealed partial class RectTransform : Transform
+    public sealed class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
 
@@ -146,7 +134,7 @@ namespace UnityEngine
         }
     }
 
-    public static partial class RectTransformUtility
+    public static class RectTransformUtility
     {
         /// <summary>
         /// Where a screen point falls on the rect's plane, in the rect's local space. With no camera

@@ -14,7 +14,7 @@ namespace UnityEngine.Events
 
     /// <summary>Listeners run in the order they were added; a listener removed while the event runs still runs this time.</summary>
     [Serializable]
-    public partial class UnityEvent
+    public class UnityEvent
     {
         readonly List<UnityAction> m_Listeners = new List<UnityAction>();
 
@@ -30,13 +30,11 @@ namespace UnityEngine.Events
     }
 
     [Serializable]
-    public partial class UnityEvent<T0>
+    public class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> m_Listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => m_Listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => m_Listeners.Remove(call);
-        public void RemoveAllListeners() => m_Listeners.Clear();
 
         public void Invoke(T0 arg0)
         {
@@ -46,13 +44,11 @@ namespace UnityEngine.Events
     }
 
     [Serializable]
-    public partial class UnityEvent<T0, T1>
+    public class UnityEvent<T0, T1>
     {
         readonly List<UnityAction<T0, T1>> m_Listeners = new List<UnityAction<T0, T1>>();
 
         public void AddListener(UnityAction<T0, T1> call) => m_Listeners.Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => m_Listeners.Remove(call);
-        public void RemoveAllListeners() => m_Listeners.Clear();
 
         public void Invoke(T0 arg0, T1 arg1)
         {
@@ -64,21 +60,21 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public partial class UIBehaviour : MonoBehaviour
+    public class UIBehaviour : MonoBehaviour
     {
         public virtual bool IsActive() => isActiveAndEnabled;
     }
 
-    public partial class EventSystem : UIBehaviour
+    public class EventSystem : UIBehaviour
     {
     }
 
-    public partial class BaseEventData
+    public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
     }
 
-    public partial class PointerEventData : BaseEventData
+    public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
@@ -88,47 +84,41 @@ namespace UnityEngine
 {
     public enum RenderMode
     {
-        ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
-        WorldSpace = 2
+        ScreenSpaceOverlay = 0
     }
 
-    [RequireComponent(typeof(RectTransform))]
-    public partial class Canvas : Behaviour
+    public class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
     }
 
-    public partial class CanvasGroup : Behaviour
+    public class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
     }
 }
 
 namespace UnityEngine.UI
 {
-    [RequireComponent(typeof(RectTransform))]
-    public partial class Graphic : UIBehaviour
+    public class Graphic : UIBehaviour
     {
         public virtual Color color { get; set; } = Color.white;
         public RectTransform rectTransform => transform as RectTransform;
     }
 
-    public partial class Text : Graphic
+    public class Text : Graphic
     {
         public virtual string text { get; set; } = string.Empty;
     }
 
-    public partial class Image : Graphic
+    public class Image : Graphic
     {
     }
 
     /// <summary>Takes pointer input while interactable, active and not blocked by a parent CanvasGroup.</summary>
-    [RequireComponent(typeof(RectTransform))]
-    public partial class Selectable : UIBehaviour
+    public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
 
@@ -148,10 +138,10 @@ namespace UnityEngine.UI
         public virtual void OnPointerUp(PointerEventData eventData) { }
     }
 
-    public partial class Button : Selectable
+    public class Button : Selectable
     {
         [Serializable]
-        public partial class ButtonClickedEvent : UnityEvent
+        public class ButtonClickedEvent : UnityEvent
         {
         }
 
