@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Threading.Tasks;
 using System.Xml;
 using Assets.SimpleAndroidNotifications;
 using LorvaTor;
@@ -215,14 +214,16 @@ namespace Tests
             new GameObject("Main Thread").AddComponent<DoOnMainThread>();
             List<string> l_Ran = new List<string>();
             int l_MainThread = Environment.CurrentManagedThreadId;
-            Task.Run(() =>
+            Thread l_Other = new Thread(() =>
             {
                 for (int i = 0; i < 3; i++)
                 {
                     int n = i;
                     DoOnMainThread.QueueOnMainThread(() => l_Ran.Add(n + "@" + (Environment.CurrentManagedThreadId == l_MainThread)));
                 }
-            }).Wait();
+            });
+            l_Other.Start();
+            l_Other.Join();
             Assert.Empty(l_Ran);
 
             EngineHost.RunFrame();
