@@ -212,12 +212,13 @@ namespace Example
             MessageBox l_Box = l_BoxObj.AddComponent<MessageBox>();
             CallSetRefs(l_Box);
 
-            // The ads debug buttons panel, shown by five taps on the test-suite opener.
+            // The ads debug buttons panel, shown by five taps on the test-suite opener: a button
+            // for each test method of the ads manager, named after it.
             GameObject l_AdsDebug = UI("Ads Debug Buttons", c);
-            EventButton<DebugButton>("Ads Debug Button 1", l_AdsDebug.transform, nameof(IAdDebugButton.ShowBanner));
-            EventButton<DebugButton>("Ads Debug Button 2", l_AdsDebug.transform, nameof(IAdDebugButton.HideBanner));
-            EventButton<DebugButton>("Ads Debug Button 3", l_AdsDebug.transform, nameof(IAdDebugButton.ShowInterstitial));
-            EventButton<DebugButton>("Ads Debug Button 4", l_AdsDebug.transform, nameof(IAdDebugButton.ShowTestSuite));
+            UnityEngine.Events.UnityAction[] l_AdsTests = { g.Ads.TestShowBanner, g.Ads.TestHideBanner, g.Ads.TestDestroyBanner,
+                g.Ads.TestLoadInterstitial, g.Ads.TestShowInterstitial, g.Ads.TestShowRewardVideo };
+            foreach (UnityEngine.Events.UnityAction l_Test in l_AdsTests)
+                MakeButton(l_Test.Method.Name, l_AdsDebug.transform, l_Test.Method.Name).onClick.AddListener(l_Test);
             l_AdsDebug.SetActive(false);
             g.Ads.DebugButtons = l_AdsDebug;
             i_Refs.AdsDebugButtons = l_AdsDebug;

@@ -258,6 +258,19 @@ namespace Tests
             for (int i = 0; i < 5; i++)
                 Assert.True(GameHost.Tap("Test Suite Button"));
             Assert.True(GameHost.Bootstrap.AdsDebugButtons.activeSelf);
+
+            // The panel's buttons reach the ads manager's test methods.
+            Assert.True(GameHost.Tap("TestLoadInterstitial"));
+            Assert.True(GameHost.Tap("TestShowInterstitial"));
+            Assert.Equal(2, Data.TotalInterstitialViewedInDay);
+            int l_Mark = t.Log.Mark;
+            UnityEngine.UI.Button l_RewardButton = GameHost.FindButton("TestShowRewardVideo");
+            l_RewardButton.onClick.Invoke();
+            l_RewardButton.onClick.Invoke();
+            Assert.Single(t.Log.Since(l_Mark, "Reward Video Finished with reward, Name = Default"));
+            EngineHost.RunFrame();
+            Assert.True(GameHost.Tap("TestShowRewardVideo"));
+            Assert.Equal(2, t.Log.Since(l_Mark, "Reward Video Finished with reward").Count);
         }
 
         [Fact]

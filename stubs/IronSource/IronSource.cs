@@ -1,18 +1,22 @@
 // Stands in for the IronSource ad mediation SDK (IronSource.Agent): a plain ad network. After
 // init the rewarded video is available; loads fill at once and raise their ready events; a show
 // raises the events a real show raises, in order, synchronously inside the call; a show without
-// a fill raises its ShowFailed event. Every call is printed through UnityEngine.Debug.Log.
+// a fill raises its ShowFailed event. A shown rewarded video is used up and the next one is loaded
+// a frame later; a banner is shown only while one is loaded and not destroyed. Every call is printed through UnityEngine.Debug.Log.
 // Network state clears on EngineHost.Resetting.
 using UnityEngine;
 
 public class IronSource
 {
     private const string k_Prefix = "[IronSource] ";
+    private const string k_DefaultPlacement = "Default";
 
     public static IronSource Agent { get; } = new IronSource();
 
     private static bool s_IsInitialized;
     private static bool s_IsInterstitialReady;
+    private static bool s_IsRewardedVideoReady;
+    private static bool s_IsBannerLoaded;
 
     static IronSource()
     {
@@ -20,6 +24,8 @@ public class IronSource
         {
             s_IsInitialized = false;
             s_IsInterstitialReady = false;
+            s_IsRewardedVideoReady = false;
+            s_IsBannerLoaded = false;
         };
     }
 
@@ -43,6 +49,7 @@ public class IronSource
     {
         Print("init " + i_AppKey);
         s_IsInitialized = true;
+        s_IsRewardedVideoReady = true;
         IronSourceEvents.RewardedVideoAvailabilityChanged(true);
     }
 
@@ -60,14 +67,19 @@ public class IronSource
             IronSourceEvents.BannerAdLoadFailed(NotInitialized());
             return;
         }
+        s_IsBannerLoaded = true;
         IronSourceEvents.BannerAdLoaded();
     }
 
-    public void displayBanner() => Print("displayBanner");
+    public void displayBanner() => Print(s_IsBannerLoaded ? "displayBanner" : "displayBanner: no loaded banner, nothing shown");
 
     public void hideBanner() => Print("hideBanner");
 
-    public void destroyBanner() => Print("destroyBanner");
+    public void destroyBanner()
+    {
+        Print("destroyBanner");
+        s_IsBannerLoaded = false;
+    }
 
     #endregion
 
@@ -113,42 +125,50 @@ public class IronSource
 
     public bool isRewardedVideoAvailable()
     {
-        Print("isRewardedVideoAvailable " + s_IsInitialized);
-        return s_IsInitialized;
+        Print("isRewardedVideoAvailable " + s_IsRewardedVideoReady);
+        return s_IsRewardedVideoReady;
     }
 
     public void showRewardedVideo()
     {
         Print("showRewardedVideo");
-        ShowRewardedVideo();
+        ShowRewardedVideo(k_DefaultPlacement);
     }
 
     public void showRewardedVideo(string i_PlacementName)
     {
         Print("showRewardedVideo " + i_PlacementName);
-        ShowRewardedVideo();
+        ShowRewardedVideo(i_PlacementName);
     }
 
-    private static void ShowRewardedVideo()
+    private static void ShowRewardedVideo(string i_PlacementName)
     {
-        if (!s_IsInitialized)
+        if (!s_IsRewardedVideoReady)
         {
             IronSourceEvents.RewardedVideoAdShowFailed(NoFill());
             return;
         }
 
+        // Used up by the show; the next one is loaded at the next frame.
+        s_IsRewardedVideoReady = false;
+        IronSourceEvents.RewardedVideoAvailabilityChanged(false);
+        Engine.Post(() =>
+        {
+            s_IsRewardedVideoReady = true;
+            IronSourceEvents.RewardedVideoAvailabilityChanged(true);
+        });
         IronSourceEvents.RewardedVideoAdOpened();
         IronSourceEvents.RewardedVideoAdStarted();
         IronSourceEvents.RewardedVideoAdEnded();
-        IronSourceEvents.RewardedVideoAdRewarded(new IronSourcePlacement("Virtual Item", 1));
+        IronSourceEvents.RewardedVideoAdRewarded(new IronSourcePlacement(i_PlacementName, 1));
         IronSourceEvents.RewardedVideoAdClosed();
     }
 
     #endregion
 
-    private static IronSourceError NoFill() => new IronSourceError(509, "Show Fail - No ads to show");
+    private static IronSourceError NoFill() => new IronSourceError(1, "nothing loaded to show");
 
-    private static IronSourceError NotInitialized() => new IronSourceError(508, "Init failure - load called before init");
+    private static IronSourceError NotInitialized() => new IronSourceError(2, "load asked for before init");
 
     private static void Print(string i_Call) => Debug.Log(k_Prefix + i_Call);
 }
