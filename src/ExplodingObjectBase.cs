@@ -10,10 +10,10 @@ public class ExplodingObjectBase : MonoBehaviour
 
     public void Explode(Vector3 i_Position)
     {
-        foreach (Rigidbody piece in GetComponentsInChildren<Rigidbody>())
+        foreach (Rigidbody l_Piece in GetComponentsInChildren<Rigidbody>())
         {
-            piece.isKinematic = false;
-            piece.AddForce((piece.position - i_Position).normalized * ExplosionForce, ForceMode.Impulse);
+            l_Piece.isKinematic = false;
+            l_Piece.AddForce((l_Piece.position - i_Position).normalized * ExplosionForce, ForceMode.Impulse);
         }
     }
 }

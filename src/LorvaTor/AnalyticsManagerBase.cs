@@ -40,12 +40,12 @@ namespace LorvaTor
         /// </summary>
         public virtual void InitAnalyticServices()
         {
-            FirebaseApp.CheckAndFixDependenciesAsync().ContinueWithOnMainThread(i_Task =>
+            FirebaseApp.CheckAndFixDependenciesAsync().ContinueWithOnMainThread(task =>
             {
-                if (i_Task.IsFaulted || i_Task.IsCanceled || i_Task.Result != DependencyStatus.Available)
+                if (task.IsFaulted || task.IsCanceled || task.Result != DependencyStatus.Available)
                 {
                     Debug.LogErrorFormat("{0}-{1}: Firebase is not available: {2}", name, nameof(InitAnalyticServices),
-                        i_Task.IsFaulted || i_Task.IsCanceled ? "check failed" : i_Task.Result.ToString());
+                        task.IsFaulted || task.IsCanceled ? "check failed" : task.Result.ToString());
                     return;
                 }
 

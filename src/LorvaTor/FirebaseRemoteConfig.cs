@@ -8,9 +8,9 @@ using UnityEngine;
 namespace LorvaTor
 {
     /// <summary>
-    /// The game's Firebase Remote Config keys. Each key is the name of its field (via nameof), and
-    /// the field's initializer is its default, the value that holds until a fetch succeeds and for
-    /// every key the server leaves out.
+    /// The game's Firebase Remote Config keys. Each key is the name of its field, found by
+    /// reflection over the public fields, and the field's initializer is its default, the value
+    /// that holds until a fetch succeeds and for every key the server leaves out.
     /// </summary>
     [Serializable]
     public class FirebaseRemoteConfig
@@ -76,7 +76,7 @@ namespace LorvaTor
         public void SetDefaults()
         {
             Firebase.RemoteConfig.FirebaseRemoteConfig.Settings = new Firebase.RemoteConfig.ConfigSettings { IsDeveloperMode = IsDeveloperMode };
-            Firebase.RemoteConfig.FirebaseRemoteConfig.SetDefaults(keyFields.ToDictionary(i_Field => i_Field.Name, i_Field => i_Field.GetValue(this)));
+            Firebase.RemoteConfig.FirebaseRemoteConfig.SetDefaults(keyFields.ToDictionary(field => field.Name, field => field.GetValue(this)));
         }
 
         /// <summary>
@@ -86,9 +86,9 @@ namespace LorvaTor
         /// </summary>
         public void Fetch(Action<bool> i_OnFetched)
         {
-            Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.FromHours(FetchTimeSpanHours)).ContinueWithOnMainThread(i_Task =>
+            Firebase.RemoteConfig.FirebaseRemoteConfig.FetchAsync(TimeSpan.FromHours(FetchTimeSpanHours)).ContinueWithOnMainThread(task =>
             {
-                bool l_IsFetched = !i_Task.IsFaulted && !i_Task.IsCanceled;
+                bool l_IsFetched = !task.IsFaulted && !task.IsCanceled;
                 if (l_IsFetched)
                 {
                     Firebase.RemoteConfig.FirebaseRemoteConfig.ActivateFetched();
@@ -96,7 +96,7 @@ namespace LorvaTor
                 }
                 else
                 {
-                    Debug.LogWarningFormat("FirebaseRemoteConfig: fetch failed, defaults kept. {0}", i_Task.Exception?.GetBaseException().Message);
+                    Debug.LogWarningFormat("FirebaseRemoteConfig: fetch failed, defaults kept. {0}", task.Exception?.GetBaseException().Message);
                 }
 
                 i_OnFetched.InvokeSafe(l_IsFetched);
@@ -106,7 +106,7 @@ namespace LorvaTor
         /// <summary>
         /// Every key: each public field but the two settings, named by the field.
         /// </summary>
-        private IEnumerable<FieldInfo> keyFields => GetType().GetFields().Where(i_Field => i_Field.Name != nameof(IsDeveloperMode) && i_Field.Name != nameof(FetchTimeSpanHours));
+        private IEnumerable<FieldInfo> keyFields => GetType().GetFields().Where(field => field.Name != nameof(IsDeveloperMode) && field.Name != nameof(FetchTimeSpanHours));
 
         /// <summary>
         /// Reads each key back by its own name, as the type of its field.

@@ -9,7 +9,7 @@ namespace LorvaTor
     /// Holds game state and forwards each game event to LifeCycleManager; subclasses extend the
     /// virtual hooks.
     /// </summary>
-    public class GameManagerBase : LifeCycleAttacher, IInitializationEvents, IGameLoopEvents, ILevelEvents, ICoreLoopEvents, IUpdateEvents, IFixedUpdateEvents
+    public class GameManagerBase : LifeCycleAttacher, IInitializationEvents, IGameLoopEvents, ILevelEvents, ICoreLoopEvents
     {
         [ValueDropdown("m_ContinueScreenNames"), Title("Game Continue Configuration"), PropertyOrder(-5), ShowInInspector] public string ContinueScreenName = "Screen_Continue3";
         [Title("Game Configuration"), PropertyOrder(-5)]  public bool FullReload = true;

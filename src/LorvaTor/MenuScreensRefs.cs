@@ -25,7 +25,7 @@ namespace LorvaTor
         {
             MenuScreens.Clear();
             MenuScreens.AddRange(GetComponentsInChildren<MenuScreenBase>(true));
-            MessageBox = MenuScreens.Find(i_Screen => i_Screen is MessageBox) as MessageBox;
+            MessageBox = MenuScreens.Find(screen => screen is MessageBox) as MessageBox;
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace LorvaTor
         /// </summary>
         public MenuScreenBase GetMenuScreen(string i_ScreenName)
         {
-            return MenuScreens.Find(i_Screen => i_Screen != null && i_Screen.name == i_ScreenName);
+            return MenuScreens.Find(screen => screen != null && screen.name == i_ScreenName);
         }
 
         public virtual void OnInit_AppLaunch()

@@ -127,8 +127,8 @@ namespace LorvaTor
         {
             base.OnScreenCloseEnd();
 
-			// This deactivates the whole object, which is why Open(string, config) reactivates it
-			// before starting the coroutine.
+			// This deactivates the whole object, which is why OpenCoroutine reactivates it once the
+			// box is free.
 			gameObject.SetActive(false);
 			// Frees the box for the next waiting request, then strips button listeners left from
 			// this config.

@@ -48,14 +48,14 @@ namespace LorvaTor
 
         /// <summary>
         /// Registers i_Item under i_Order. Nothing is added when the item is null (the object does
-        /// not implement the list's interface), when it is already in the list, or when it is an
-        /// i_ForwardingType: that manager forwards these events to LifeCycleManager, so a
-        /// registration would send every forwarded event back to it for ever. A taken key moves
-        /// on to the next free one, so listeners sharing an order keep their registration order.
+        /// not implement the list's interface) or when it is an i_ForwardingType: that manager
+        /// forwards these events to LifeCycleManager, so a registration would send every forwarded
+        /// event back to it for ever. A taken key moves on to the next free one, so listeners
+        /// sharing an order keep their registration order.
         /// </summary>
         public static void AddIfNotNull<T>(this SortedList<int, T> i_List, T i_Item, Type i_ForwardingType, int i_Order) where T : class
         {
-            if (i_Item == null || (i_ForwardingType != null && i_ForwardingType.IsInstanceOfType(i_Item)) || indexOfItem(i_List, i_Item) >= 0)
+            if (i_Item == null || (i_ForwardingType != null && i_ForwardingType.IsInstanceOfType(i_Item)))
             {
                 return;
             }
@@ -335,11 +335,11 @@ namespace LorvaTor
         /// "android:value" gives "value" in the android namespace; a name without a prefix has
         /// no namespace.
         /// </summary>
-        private static void splitAttributeName(string i_Attribute, out string o_LocalName, out string o_Namespace)
+        private static void splitAttributeName(string i_Attribute, out string i_LocalName, out string i_Namespace)
         {
             int l_Colon = i_Attribute.IndexOf(':');
-            o_LocalName = i_Attribute.Substring(l_Colon + 1);
-            o_Namespace = l_Colon < 0 ? string.Empty : k_AndroidNamespace;
+            i_LocalName = i_Attribute.Substring(l_Colon + 1);
+            i_Namespace = l_Colon < 0 ? string.Empty : k_AndroidNamespace;
         }
         #endregion
     }
