@@ -387,8 +387,8 @@ namespace UnityEngine
                 return null;
             }
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (go.GetComponent(require.m_Type0) == null)
-                    AddComponent(go, require.m_Type0);
+                if (go.GetComponent(require.m_Type) == null)
+                    AddComponent(go, require.m_Type);
 
             Component component = CreateComponent(go, type);
             if (component is MonoBehaviour mb)
@@ -538,7 +538,7 @@ namespace UnityEngine
             }
             else if (obj is Transform)
             {
-                Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
+                Debug.LogError("Destroy: a Transform can't be destroyed on its own; destroy its GameObject.");
             }
             else if (obj is Component component)
             {
@@ -618,7 +618,7 @@ namespace UnityEngine
                 return;
             if (go.m_Transform.m_Parent != null)
             {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                Debug.LogWarning("DontDestroyOnLoad: '" + go.name + "' has a parent, so it is not kept; only a top-level object can be.");
                 return;
             }
             if (s_DontDestroyScene == null)
@@ -631,7 +631,7 @@ namespace UnityEngine
             RegisteredScene registered = FindRegistered(name, buildIndex);
             if (registered == null)
             {
-                Debug.LogError("Scene '" + (name ?? buildIndex.ToString()) + "' couldn't be loaded because it has not been added to the build settings.");
+                Debug.LogError("LoadScene: no scene '" + (name ?? buildIndex.ToString()) + "' is registered.");
                 return null;
             }
             AsyncOperation operation = new AsyncOperation();
@@ -643,7 +643,7 @@ namespace UnityEngine
         {
             if (FindLoaded(name) == null)
             {
-                Debug.LogError("Scene to unload is invalid");
+                Debug.LogError("UnloadScene: no loaded scene '" + name + "'.");
                 return null;
             }
             AsyncOperation operation = new AsyncOperation();
@@ -734,7 +734,7 @@ namespace UnityEngine
         {
             if (FindMethod(owner.GetType(), methodName, 0) == null)
             {
-                Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + methodName + " couldn't be called.");
+                Debug.LogError("Invoke: " + owner.GetType().Name + " has no method " + methodName + " without parameters.");
                 return;
             }
             s_Invokes.Add(new InvokeEntry { Owner = owner, Name = methodName, Due = s_Time + Math.Max(0f, time), Order = ++s_InvokeOrder });
@@ -762,7 +762,7 @@ namespace UnityEngine
                 MethodInfo method = FindMethod(owner.GetType(), methodName, 0);
                 if (method == null || !typeof(IEnumerator).IsAssignableFrom(method.ReturnType))
                 {
-                    Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+                    Debug.LogError("StartCoroutine: " + owner.GetType().Name + " has no coroutine method " + methodName + ".");
                     return null;
                 }
                 routine = (IEnumerator)method.Invoke(owner, Array.Empty<object>());
@@ -771,7 +771,7 @@ namespace UnityEngine
                 return null;
             if (owner.m_Destroyed || !owner.m_GameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+                Debug.LogError("StartCoroutine: '" + owner.name + "' is inactive or destroyed, so nothing was started.");
                 return null;
             }
             Coroutine coroutine = new Coroutine { m_Owner = owner, m_Root = routine, m_MethodName = methodName };

@@ -2,8 +2,12 @@
 // answers every purchase as unpaid unless a test marked the product bought (StoreStandIn).
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using UnityEngine.Events;
 using UnityEngine.UI;
+
+// Only the tests may mark a product bought (StoreStandIn.MarkBought is internal).
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace UnityEngine.Purchasing
 {
@@ -31,7 +35,7 @@ namespace UnityEngine.Purchasing
     {
         static readonly HashSet<string> s_Bought = new HashSet<string>();
 
-        public static void MarkBought(string productId) => s_Bought.Add(productId);
+        internal static void MarkBought(string productId) => s_Bought.Add(productId);
 
         internal static bool IsBought(string productId) => productId != null && s_Bought.Contains(productId);
 
