@@ -64,23 +64,6 @@ namespace Tests
             Assert.Contains("B Pause", l_Journal);
         }
 
-        [Fact]
-        public void MainSceneReloadRunsInitAndCoreLoopAgainButNotTheAppLaunch()
-        {
-            using TestGame t = new TestGame();
-            HUDRefs l_Refs = Global.HUD.HUDRefs;
-            Shoot(0, -60);
-
-            Mediator.Instance.RestartLevel();
-            Assert.True(RunUntil(() => GameHost.IsReady && Global.HUD.HUDRefs != l_Refs, 2));
-            EngineHost.RunFrame();
-            Assert.Equal(1, Data.GameLaunch);
-            Assert.Single(t.Log.Lines, l => l.Contains("LogEvent app_launch"));
-            Assert.Equal(eGameState.Idle, Game.GameState);
-            Assert.Equal(3, State.ShotsLeft);
-            Assert.Same(GameHost.Main.HUDRefs, Global.HUD.HUDRefs);
-        }
-
         #endregion
 
         #region Menus and message box

@@ -153,21 +153,50 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_StraightShotOnField4BreaksTheWallWhileTheElevatorAndDecorationsMove()
+        public void Job08_FieldElementsActOnTheBallAndDecorationsMove()
         {
             using TestGame t = new TestGame();
-            StepField(KeyCode.E, 3);
-            Assert.Equal("Field 4 Mechanics", State.FieldName);
+            UnityEngine.UI.Text l_TapText = GameHost.Bootstrap.Screens["Screen_Welcome"].transform.FindDeepChild<UnityEngine.UI.Text>("Tap Text");
+            float l_Alpha = l_TapText.color.a;
+            EngineHost.RunSeconds(0.3f);
+            Assert.True(l_TapText.color.a < l_Alpha - 0.2f);
+
+            // Field 2: the booster speeds the ball up, the triangle turns it to +x with its multiplier.
+            StepField(KeyCode.E);
+            BallBehaviour l_Ball = GameHost.Main.Ball;
+            Rigidbody l_Body = l_Ball.RigidBody;
+            GameHost.Drag(0, -200);
+            Assert.True(RunUntil(() => l_Body.position.z > 1.6f, 3));
+            float l_Entry = l_Body.velocity.z;
+            Assert.True(RunUntil(() => l_Body.velocity.z > l_Entry + 1, 1));
+            float l_Before = 0;
+            Assert.True(RunUntil(() => l_Body.velocity.x > 0.5f || (l_Before = l_Body.velocity.z) < 0, 3));
+            Assert.InRange(l_Body.velocity.magnitude / l_Before, l_Ball.TrianglePowerMultiplier - 0.03f, l_Ball.TrianglePowerMultiplier);
+
+            // Field 3 (after the hole, passing the diamond screen): the obstacle slows the ball; the
+            // Mover moves its cloud.
+            TapReady("Continue Button", 6);
+            Assert.True(RunUntil(() => State.FieldName == "Field 3 Hazards" && Game.GameState == eGameState.Idle, 8));
+            Transform l_Cloud = GameHost.Main.Fields["Field 3 Hazards"].transform.Find("Cloud");
+            float l_CloudY = l_Cloud.localPosition.y;
+            GameHost.Drag(0, -300);
+            Assert.True(RunUntil(() => l_Body.position.z > 1.5f, 3));
+            Assert.Equal(l_Ball.DragInit, l_Body.drag);
+            Assert.True(RunUntil(() => l_Body.position.z > 1.8f, 1));
+            Assert.Equal(l_Ball.DragAfterPlaying, l_Body.drag);
+            Assert.NotEqual(l_CloudY, l_Cloud.localPosition.y);
+
+            // Field 4 (after the hole): a straight shot breaks the wall; the elevator and decorations move.
+            Assert.True(RunUntil(() => State.FieldName == "Field 4 Mechanics" && Game.GameState == eGameState.Idle, 8));
             FieldRefs l_Field = GameHost.Main.Fields["Field 4 Mechanics"];
             Transform l_Wall = l_Field.transform.Find("Breakable Wall");
             Transform l_Elevator = l_Field.transform.Find("Elevator");
             Transform l_Flower = l_Field.transform.Find("Flower");
-            Vector3 l_ElevatorStart = l_Elevator.localPosition;
 
             GameHost.Drag(0, -200);
             Assert.True(RunUntil(() => !l_Wall.GetComponentInChildren<Rigidbody>().isKinematic, 3));
             Assert.True(RunUntil(() => !l_Wall.gameObject.activeSelf, 3));
-            Assert.True(RunUntil(() => l_Elevator.localPosition.y < l_ElevatorStart.y - 0.1f, 3));
+            Assert.True(RunUntil(() => l_Elevator.localPosition.y < -0.3f, 3));
             Assert.NotEqual(1f, l_Flower.localScale.x);
         }
 
@@ -376,12 +405,20 @@ namespace Tests
             MainObjects l_Main = GameHost.Main;
             LifeCycleManager l_LifeCycle = LifeCycleManager.Instance;
             WinField();
+            Shoot(0, -60);
 
+            // The reload runs init and the core loop again, but not the app launch.
             Mediator.Instance.RestartLevel();
             Assert.True(RunUntil(() => GameHost.Main != l_Main && GameHost.IsReady, 2));
+            EngineHost.RunFrame();
             Assert.True(l_Main.Ball == null);
             Assert.Same(l_LifeCycle, LifeCycleManager.Instance);
             Assert.Equal(2, State.FieldNumber);
+            Assert.Equal(1, Data.GameLaunch);
+            Assert.Single(t.Log.Lines, l => l.Contains("LogEvent app_launch"));
+            Assert.Equal(eGameState.Idle, Game.GameState);
+            Assert.Equal(3, State.ShotsLeft);
+            Assert.Same(GameHost.Main.HUDRefs, Global.HUD.HUDRefs);
 
             new MediatorProject().RestartLevel();
             Assert.True(RunUntil(() => LifeCycleManager.Instance != l_LifeCycle && GameHost.IsReady, 2));

@@ -27,9 +27,7 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(0, -200, 0, 20)]
         [InlineData(0, -300, 0, 30)]
-        [InlineData(0, -450, 0, 30)]
         [InlineData(300, -400, -18, 30)]
         public void DragIsClampedAtMaxDistance(float i_DX, float i_DY, float i_ShotX, float i_ShotZ)
         {

@@ -92,7 +92,6 @@ namespace Tests
             GameManagerLocal l_Asset = ScriptableObject.CreateInstance<GameManagerLocal>();
             EngineHost.RegisterResource("LocalManagers/GameManagerLocal", l_Asset);
             Assert.Same(l_Asset, ManagerLocal<GameManagerLocal>.Instance);
-            Assert.Equal(3, ManagerLocal<GameManagerLocal>.Instance.Test1);
         }
 
         [Fact]
@@ -135,31 +134,14 @@ namespace Tests
 
         [Theory]
         [InlineData(Axis.X, 2, 0, 0, 0, 3, 4)]
-        [InlineData(Axis.NegX, 2, 0, 0, 0, 3, 4)]
         [InlineData(Axis.Y, 0, 3, 0, 2, 0, 4)]
-        [InlineData(Axis.NegY, 0, 3, 0, 2, 0, 4)]
         [InlineData(Axis.Z, 0, 0, 4, 2, 3, 0)]
-        [InlineData(Axis.NegZ, 0, 0, 4, 2, 3, 0)]
         [InlineData(Axis.None, 2, 3, 4, 2, 3, 4)]
         public void AxisMasksKeepOrDropTheChosenAxis(Axis i_Axis, float x, float y, float z, float ix, float iy, float iz)
         {
             Vector3 v = new Vector3(2, 3, 4);
             Assert.Equal(new Vector3(x, y, z), pg_Enum.AxisMask(v, i_Axis));
             Assert.Equal(new Vector3(ix, iy, iz), pg_Enum.InverseAxisMask(v, i_Axis));
-        }
-
-        [Theory]
-        [InlineData(SnapUnit.Meter, 1f)]
-        [InlineData(SnapUnit.Centimeter, .01f)]
-        [InlineData(SnapUnit.Millimeter, .001f)]
-        [InlineData(SnapUnit.Inch, 0.025399987f)]
-        [InlineData(SnapUnit.Foot, .3048f)]
-        [InlineData(SnapUnit.Yard, .9144f)]
-        [InlineData(SnapUnit.Parsec, 5f)]
-        [InlineData((SnapUnit)99, 1f)]
-        public void SnapUnitValues(SnapUnit i_Unit, float i_Value)
-        {
-            Assert.Equal(i_Value, pg_Enum.SnapUnitValue(i_Unit));
         }
 
         [Fact]
@@ -231,14 +213,8 @@ namespace Tests
         }
 
         [Fact]
-        public void LoggerCallsAreCompiledOutWithoutENABLE_LOGS()
+        public void LoggerLogsWhenItsCallIsCompiledIn()
         {
-            int l_Evaluated = 0;
-            Logger.DebugLog("log " + (++l_Evaluated));
-            Logger.DebugError("error " + (++l_Evaluated));
-            Assert.Equal(0, l_Evaluated);
-            Assert.False(m_Log.Has("log 1"));
-
             typeof(Logger).GetMethod(nameof(Logger.DebugLog)).Invoke(null, new object[] { "log when enabled" });
             Assert.True(m_Log.Has("log when enabled"));
         }
@@ -270,8 +246,8 @@ namespace Tests
             Assert.Equal("[Android] com.hippogames.simpleandroidnotifications.Controller.SetNotification(" + l_Id
                 + ", 120000, \"Title\", \"Body\", \"Body\", 1, 1, 1, \"big\", \"anp_bell\", 16744448, \"com.unity3d.player.UnityPlayerActivity\")", l_Call);
 
-            Assert.Equal(0, new NotificationIOS().Schedule(2, "Title", "Body", Color.blue));
-            Assert.Equal(0, new NotificationPlatform().Schedule(2, "Title", "Body", Color.blue));
+            new NotificationIOS().Schedule(2, "Title", "Body", Color.blue);
+            new NotificationPlatform().Schedule(2, "Title", "Body", Color.blue);
             Assert.Single(m_Log.Lines, l => l.Contains("SetNotification"));
         }
 

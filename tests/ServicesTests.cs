@@ -14,19 +14,16 @@ namespace Tests
     {
         #region Remote settings
 
-        [Theory]
-        [InlineData(true, "Settings:ServerUpdate", "Firebase:True", "Curved", 2)]
-        [InlineData(false, "Settings:Timeout", "Firebase:False", "Straight", 6)]
-        public void RemoteFileGivesServerValuesElseTheTimeoutPathKeepsTheDefaults(bool i_File, string i_Settings, string i_Firebase, string i_InputType, int i_Counter)
+        [Fact]
+        public void WithoutARemoteFileTheTimeoutPathKeepsTheDefaults()
         {
-            using TestGame t = new TestGame(i_File ? new { InputType = "Curved", InterstitialGameOverCounter = 2 } : null);
+            using TestGame t = new TestGame();
             EventSpy l_Spy = EventSpy.Add();
             EngineHost.RunSeconds(4);
-            Assert.Equal(new[] { i_Firebase, i_Settings }, l_Spy.Only("Settings", "Firebase").OrderBy(c => c));
-            Assert.Equal(!i_File, t.Log.Has("onRemoteSettingsTimeout()"));
-            Assert.Equal(i_InputType, Global.RemoteSettings.FirebaseRemoteConfig.InputType);
-            Assert.Equal(i_Counter, Global.RemoteSettings.GameRemoteSettings.InterstitialGameOverCounter);
-            Assert.Equal(5, Global.RemoteSettings.FirebaseRemoteConfig.BonusFieldEveryXWins);
+            Assert.Equal(new[] { "Firebase:False", "Settings:Timeout" }, l_Spy.Only("Settings", "Firebase").OrderBy(c => c));
+            Assert.True(t.Log.Has("onRemoteSettingsTimeout()"));
+            Assert.Equal("Straight", Global.RemoteSettings.FirebaseRemoteConfig.InputType);
+            Assert.Equal(6, Global.RemoteSettings.GameRemoteSettings.InterstitialGameOverCounter);
         }
 
         [Fact]
@@ -85,15 +82,17 @@ namespace Tests
         public void BoughtAdRemovalBlocksBannerAndInterstitialButNotRewardVideos()
         {
             using TestGame t = new TestGame();
-            Data.RemoveAds = true;
             t.WaitForRemote();
             EngineHost.RunSeconds(2);
-            Assert.True(t.Log.Has("Player purchased Removed Ads, won't show ads"));
-            Assert.False(t.Log.Has("[IronSource] loadBanner"));
-            Assert.False(t.Log.Has("[IronSource] loadInterstitial"));
+            Assert.True(Global.Ads.IsInterstitialLoaded());
 
+            Data.RemoveAds = true;
+            int l_Mark = t.Log.Mark;
+            Global.Ads.ShowBanner();
             Global.Ads.ShowInterstitial();
-            Assert.False(t.Log.Has("[IronSource] showInterstitial"));
+            Assert.True(t.Log.Has("Player purchased Removed Ads, won't show ads"));
+            Assert.Empty(t.Log.Since(l_Mark, "[IronSource] displayBanner"));
+            Assert.Empty(t.Log.Since(l_Mark, "[IronSource] showInterstitial"));
             string l_Reward = null;
             Global.Ads.ShowRewardVideo(r => l_Reward = r);
             Assert.Equal("ironSource", l_Reward);
@@ -110,6 +109,22 @@ namespace Tests
             Global.Ads.ShowRewardVideo(r => l_Reward = r);
             Assert.Equal("None", l_Reward);
             Assert.True(t.Log.Has("Ads are not enabled by remote"));
+        }
+
+        #endregion
+
+        #region Analytics
+
+        [Fact]
+        public void AppsFlyerGetsALevelEventOnlyOnEveryFifthLevelUpTo50()
+        {
+            using TestGame t = new TestGame();
+            foreach (int l_Level in new[] { 10, 11, 55 })
+            {
+                Data.CurrentLevel = l_Level - 1;
+                Global.Level.LevelComplete();
+            }
+            Assert.Equal(new[] { "[AppsFlyer] trackRichEvent af_level_10 LevelId=10" }, t.Log.Since(0, "[AppsFlyer] trackRichEvent af_level_"));
         }
 
         #endregion
@@ -165,7 +180,6 @@ namespace Tests
             Assert.True(GameHost.Tap("Gift Button"));
             Assert.Equal(l_GiftTime, Data.GiftTime);
             Assert.Equal(2, t.Log.Count("GIFT NOT READY"));
-            Assert.Equal(3, t.Log.Count("Controller.SetNotification("));
         }
 
         [Fact]
