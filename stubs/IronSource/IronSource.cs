@@ -2,7 +2,8 @@
 // init the rewarded video is available; loads fill at once and raise their ready events; a show
 // raises the events a real show raises, in order, synchronously inside the call; a show without
 // a fill raises its ShowFailed event. A shown rewarded video is used up and the next one is loaded
-// a frame later; a banner is shown only while one is loaded and not destroyed. Every call is printed through UnityEngine.Debug.Log.
+// a frame later; a banner is shown only while one is loaded and not destroyed. Every call is
+// printed through UnityEngine.Debug.Log.
 // Network state clears on EngineHost.Resetting.
 using UnityEngine;
 
