@@ -59,7 +59,7 @@ public class GiftBase : LifeCycleAttacher, ICoreLoopEvents, IUpdateEvents
     #region GiftLogic
     protected virtual void WaitingForGift()
     {
-        m_TimeRemainingText = string.Format("{0}:{1}", deltaTime.Minutes.ToString("00"), deltaTime.Seconds.ToString("00"));
+        m_TimeRemainingText = string.Format("{0}:{1}", ((int)deltaTime.TotalMinutes).ToString("00"), deltaTime.Seconds.ToString("00"));
         // With MinutesToAdd 60 and 15 minutes left, progress is (60 - 15) / 60 = 0.75.
         m_ProgressPercentage = (float)((MinutesToAdd - deltaTime.TotalMinutes) / MinutesToAdd);
     }

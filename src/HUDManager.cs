@@ -88,8 +88,8 @@ public class HUDManager : HUDManagerBase, IGameLoopEvents, IStorageEvents, IRemo
         GameManager.Refs.TrajectoryBG.DOFade(1, TrajectoryFadeInDuration);
         StopDiamond();
 
-        // Each reset starts another infinite loop without killing the last one, so after several
-        // resets the blinks overlap.
+        // The restart that sends this reset kills every tween first, the last star loop included,
+        // so this loop replaces it.
         DOVirtual.DelayedCall(DiamondStarTimeUntilNextAnim, DiamondStarAnim, true)
             .SetLoops(-1);
     }
@@ -106,7 +106,7 @@ public class HUDManager : HUDManagerBase, IGameLoopEvents, IStorageEvents, IRemo
 
         HUDRefs.BottomClouds.anchoredPosition = Vector3.Lerp(HUDRefs.BottomClouds.anchoredPosition,
         HUDRefs.BottomClouds.anchoredPosition.x * Vector3.right + (Mathf.Max(GameManager.Refs.CameraManager.CameraRig.transform.position.z * BottomCloudsDistanceFromCameraMultiplier, 0) * Vector3.down),
-        Time.fixedDeltaTime * BottomCloudsLerpSpeed);
+        Time.deltaTime * BottomCloudsLerpSpeed);
     }
 
     #endregion //Life Cycle
@@ -165,8 +165,7 @@ public class HUDManager : HUDManagerBase, IGameLoopEvents, IStorageEvents, IRemo
         if (GameManager.Refs.Ball.IsInitPos)
         {
             DOTween.Kill(DOTweenIDs.TrajectoryBackgroundID, false);
-            // Hiding uses the fade-in duration too; TrajectoryFadeOutDuration is not read here.
-            GameManager.Refs.TrajectoryBG.DOFade(0, TrajectoryFadeInDuration).SetId(DOTweenIDs.TrajectoryBackgroundID);
+            GameManager.Refs.TrajectoryBG.DOFade(0, TrajectoryFadeOutDuration).SetId(DOTweenIDs.TrajectoryBackgroundID);
         }
     }
 
@@ -297,10 +296,10 @@ public class HUDManager : HUDManagerBase, IGameLoopEvents, IStorageEvents, IRemo
 
     public void OnRemote_FirebaseUpdate(FirebaseRemoteConfig i_FirebaseRemoteSettings, bool i_UpdateResult)
     {
-        // The null check covers only HUDRefs, since this callback can arrive before the refs
-        // register themselves.
+        // HUDRefs is null-checked since this callback can arrive before the refs register
+        // themselves.
         HUDRefs?.DebugButton.gameObject.SetActive(RemoteSettingsManager.FirebaseRemoteConfig.IsDebugMenuEnabled);
-        if(RemoteSettingsManager.FirebaseRemoteConfig.ShowUDIDDebug && (HUDRefs.UDID != null))
+        if(RemoteSettingsManager.FirebaseRemoteConfig.ShowUDIDDebug && (HUDRefs?.UDID != null))
         {
             HUDRefs.UDID.gameObject.SetActive(true);
             HUDRefs.UDID.text = "UDID: " + SystemInfo.deviceUniqueIdentifier;

@@ -95,7 +95,7 @@ public class TrajectoryDesigner : LifeCycleAttacher, IUpdateEvents
 
 		m_DummyFloat = Vector3.Angle(Vector3.forward, m_Direction.normalized);
 
-		if (m_DummyFloat > 45)
+		if (m_DummyFloat > AngleToStartCurve)
 		{
 			// The curve scales with the angle past AngleToStartCurve. With 45 and CurveMultiplier
 			// 10, an angle of 67.5 gives 5.

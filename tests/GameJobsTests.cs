@@ -160,6 +160,12 @@ namespace Tests
             float l_Alpha = l_TapText.color.a;
             EngineHost.RunSeconds(0.3f);
             Assert.True(l_TapText.color.a < l_Alpha - 0.2f);
+            // Closing the welcome screen stops its blinker.
+            Global.Menu.CloseMenuScreen("Screen_Welcome");
+            EngineHost.RunSeconds(0.6f);
+            l_Alpha = l_TapText.color.a;
+            EngineHost.RunSeconds(0.3f);
+            Assert.Equal(l_Alpha, l_TapText.color.a);
 
             // Field 2: the booster speeds the ball up, the triangle turns it to +x with its multiplier.
             StepField(KeyCode.E);
@@ -406,11 +412,16 @@ namespace Tests
             LifeCycleManager l_LifeCycle = LifeCycleManager.Instance;
             WinField();
             Shoot(0, -60);
+            EventSpy l_Spy = EventSpy.Add();
+            Object.DontDestroyOnLoad(l_Spy.gameObject);
+            l_Spy.UnloadingBall = l_Main.Ball;
 
-            // The reload runs init and the core loop again, but not the app launch.
+            // The reload runs init and the core loop again, but not the app launch; the main scene
+            // is loaded again once its unload is done.
             Mediator.Instance.RestartLevel();
             Assert.True(RunUntil(() => GameHost.Main != l_Main && GameHost.IsReady, 2));
             EngineHost.RunFrame();
+            Assert.Equal(new[] { "Unloaded:gone", "Loaded:" + Global.Scene.MainScene }, l_Spy.Only("Unloaded", "Loaded"));
             Assert.True(l_Main.Ball == null);
             Assert.Same(l_LifeCycle, LifeCycleManager.Instance);
             Assert.Equal(2, State.FieldNumber);

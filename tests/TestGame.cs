@@ -145,7 +145,7 @@ namespace Tests
     /// A game component listening to the life-cycle events the way the game's own listeners do;
     /// it records each call as "Method" or "Method:argument".
     /// </summary>
-    public class EventSpy : LifeCycleAttacher, IIAPEvents, IMenuEvents, IGameLoopEvents, IAdsEvents, IRemoteSettingsEvents
+    public class EventSpy : LifeCycleAttacher, IIAPEvents, IMenuEvents, IGameLoopEvents, IAdsEvents, IRemoteSettingsEvents, IMouseInputEvents, ISceneEvents
     {
         public readonly List<string> Calls = new List<string>();
 
@@ -200,5 +200,19 @@ namespace Tests
 
         public void OnRemote_SettingsUpdate(GameRemoteSettings i_Settings, RemoteSettingsUpdateState i_State) => Add("Settings:" + i_State);
         public void OnRemote_FirebaseUpdate(FirebaseRemoteConfig i_Config, bool i_Result) => Add("Firebase:" + i_Result);
+
+        public void OnMouse_Down(GameObject i_ObjectClicked) => Add("Down");
+        public void OnMouse_Hold(GameObject i_ObjectClicked) => Add("Hold");
+        public void OnMouse_Up(GameObject i_ObjectClicked) => Add("Up");
+        public void OnMouse_Click(GameObject i_ObjectClicked) => Add("Click");
+        public void OnMouse_DoubleClick(GameObject i_ObjectClicked) => Add("DoubleClick");
+        public void OnMouse_Press(GameObject i_ObjectClicked) => Add("Press");
+        public void OnMouse_Drag(GameObject i_ObjectClicked, Vector2 i_DeltaVector) => Add("Drag");
+
+        /// <summary>A ball of the scene being unloaded: the unload is recorded as whether it is gone by then.</summary>
+        public BallBehaviour UnloadingBall;
+
+        public void OnScene_Loaded(UnityEngine.SceneManagement.Scene i_Scene, UnityEngine.SceneManagement.LoadSceneMode i_Mode) => Add("Loaded:" + i_Scene.name);
+        public void OnScene_UnLoaded(UnityEngine.SceneManagement.Scene i_Scene) => Add("Unloaded:" + (UnloadingBall == null ? "gone" : "alive"));
     }
 }

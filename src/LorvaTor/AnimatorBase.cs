@@ -55,9 +55,10 @@ namespace LorvaTor
 
         public virtual void StartAnimation()
         {
-            // Kills earlier tweens on this transform so a restart does not stack a second loop on
-            // it.
+            // Kills earlier tweens on this transform, and the last tween on any other target, so a
+            // restart does not stack a second loop.
             transform.DOKill(this);
+            Tween?.Kill();
 
             m_IsPlaying = true;
         }
@@ -67,6 +68,7 @@ namespace LorvaTor
             m_IsPlaying = false;
 
             transform.DOKill(this);
+            Tween?.Kill();
         }
         
         // ### COREMANAGER

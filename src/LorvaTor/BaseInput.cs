@@ -178,17 +178,16 @@ namespace LorvaTor
                 }
             }
 
-            // The double-click timer runs here too, so with the default settings it counts twice
-            // per frame while held.
+            // The double-click timer runs here while held; ClickTimer counts only the frames the
+            // button is up.
             if (MouseState == eMouseState.Down)
             {
                 m_CurrTimeToDoDoubleClick += Time.deltaTime;
 
                 m_CurrTimeToStartPress += Time.deltaTime;
 
-                // Press fires on every frame after the threshold, not once, as long as no drag is
-                // active.
-                if (m_CurrTimeToStartPress > TimeToStartPress && !m_isDraging)
+                // Press fires once, when the threshold passes with no drag active.
+                if (m_CurrTimeToStartPress > TimeToStartPress && !m_isDraging && !m_IsPressing)
                 {
                     OnMouse_Press(ObjectClicked);
                 }
@@ -222,7 +221,8 @@ namespace LorvaTor
         {
             if (m_NumClicks > 0)
             {
-                m_CurrTimeToDoDoubleClick += Time.deltaTime;
+                if (MouseState != eMouseState.Down)
+                    m_CurrTimeToDoDoubleClick += Time.deltaTime;
 
                 if (m_CurrTimeToDoDoubleClick > TimeToDoDoubleClick)
                 {
@@ -263,9 +263,9 @@ namespace LorvaTor
                 {
                     m_CurrTimetoPressAfterDragIdle = 0;
 
-                    // When a drag starts, the origin is re-anchored so m_DraggedVector is measured
-                    // from this point.
-                    if (!m_isDraging)
+                    // A drag starts past DistanceToStartDrag from the down point; the origin is then
+                    // re-anchored so m_DraggedVector is measured from this point.
+                    if (!m_isDraging && m_DraggedVector.magnitude > DistanceToStartDrag)
                     {
                         m_isDraging = true;
 
@@ -339,7 +339,7 @@ namespace LorvaTor
 
             m_IsPressing = false;
 
-            m_CurrTimeToStartPress = 0;
+            m_CurrTimeToStartPress = m_CurrTimetoPressAfterDragIdle = 0;
 
             m_isDraging = false;
 

@@ -83,10 +83,10 @@ namespace LorvaTor
                 Debug.LogErrorFormat("SCENE RELOAD STARTED: {0}", MainScene);
             // Kills tweens without completing them, before their targets are unloaded.
             DOTween.KillAll(false);
-            // The unload is not awaited, so its callbacks, including OnCoreLoop_End, run before
-            // LoadMainScene starts.
-            UnLoadMainScene();
-            LoadMainScene();
+            // The core loop ends at once, so no update reaches the unloading scene; the main scene
+            // is loaded again only once the unload is done, so the name lookup finds the new copy.
+            OnMainSceneUnloaded();
+            UnLoadScene(MainScene, true, LoadMainScene);
         }
         #endregion  Mana Scene
 
@@ -140,7 +140,7 @@ namespace LorvaTor
 
         IEnumerator UnLoadSceneCoroutine(string i_SceneName, bool i_IsAsync, Action i_OnSceneUnLoadedCallback = null)
         {
-            AsyncOperation ao = SceneManager.UnloadSceneAsync(MainScene);
+            AsyncOperation ao = SceneManager.UnloadSceneAsync(i_SceneName);
             if (i_IsAsync==true)
             {
                 while (!ao.isDone)

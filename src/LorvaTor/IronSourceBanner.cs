@@ -68,6 +68,8 @@ namespace LorvaTor
             Debug.Log(string.Format("{0}-{1}: Failed to load banner, Code: {2}  Description: {3}", nameof(IronSourceBanner),
                 Utils.GetFuncName(),
                 i_Error.getCode(), i_Error.getDescription()));
+            // The next ShowBanner loads again instead of displaying a banner never loaded.
+            m_IsBannerRequested = false;
         }
 
         void BannerAdClickedEvent()

@@ -118,8 +118,10 @@ namespace LorvaTor
 
         void RewardedVideoAdShowFailedEvent(IronSourceError i_Error)
         {
-            // A failed show never calls the end callback, so audio muted at start stays muted.
             Debug.Log(string.Format("{0}-{1}: Reward Video Show Failed, Code: {2}  Description: {3}", nameof(IronSourceRewardVideo), Utils.GetFuncName(), i_Error.getCode(), i_Error.getDescription()));
+            // The start callback already ran, so the end callback restores what it muted.
+            m_RewardVideoEnd.InvokeSafe();
+            this.m_RewardVideoEnd = null;
         }
 
         void RewardedVideoAdClickedEvent(IronSourcePlacement i_Placement)

@@ -754,12 +754,12 @@ namespace LorvaTor
 
     #region misc
     /// <summary>
-    /// Returns false and logs an error for a null entry so one stale registration doesn't stop the
-    /// rest of the dispatch.
+    /// Returns false and logs an error for a null or destroyed entry so one stale registration
+    /// doesn't stop the rest of the dispatch.
     /// </summary>
     bool checkListItem(System.Object i_item)
     {
-      if(i_item!=null)
+      if(i_item is Object ? (Object)i_item != null : i_item != null)
       {
         return true;
       }

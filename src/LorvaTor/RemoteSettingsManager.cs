@@ -92,8 +92,8 @@ namespace LorvaTor
         #region 🟣🟣🟣🟣 INIT
         public virtual void OnInit_AppLaunch()
         {
-            // If any Completed callback arrives first, CancelInvoke stops this, whether or not
-            // that callback came from the server.
+            // A Completed callback with a server update stops this; one without (offline) leaves
+            // the timeout to send the defaults.
             Invoke(nameof(StartWithTimeout), RemoteSettingsTimeoutSeconds);
         }
  
@@ -151,9 +151,9 @@ namespace LorvaTor
         private void RemoteSettings_Completed(bool i_WasUpdatedFromServer, bool i_SettingsChanged, int i_ServerResponse)
         {
             s_WasLastUpdatedFromServer = i_WasUpdatedFromServer;
-            CancelInvoke(nameof(StartWithTimeout));
             if(i_WasUpdatedFromServer)
             {
+                CancelInvoke(nameof(StartWithTimeout));
                 StartCoroutine(onRemoteSettingsUpdate(this.GameRemoteSettings));
             }    
         }

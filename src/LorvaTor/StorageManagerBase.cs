@@ -125,7 +125,7 @@ namespace LorvaTor
 		[BoxGroup("Easy Save Shortcuts"), Button]
 		public void ClearData()
 		{
-			File.Delete(string.Format("{0}\\{1}", Application.persistentDataPath, s_FileName));
+			File.Delete(Path.Combine(Application.persistentDataPath, s_FileName));
 		}
 
 		public virtual void OnInit_AppLaunch()

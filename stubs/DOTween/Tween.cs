@@ -1,5 +1,5 @@
 // Stands in for DOTween (DG.Tweening): the Tween with its settings (ease, delay, loops, relative, From,
-// update mode, id, OnComplete, Goto), the typed tween that reads and writes a value, and the ease curves.
+// update mode, id, OnComplete, Goto, Kill), the typed tween that reads and writes a value, and the ease curves.
 using System;
 
 namespace DG.Tweening
@@ -111,6 +111,12 @@ namespace DG.Tweening
             m_Elapsed = m_Delay + Math.Max(0f, to);
             m_IsPlaying = andPlay;
             Render(m_Elapsed - m_Delay);
+        }
+
+        /// <summary>Kills the tween where it is.</summary>
+        public void Kill()
+        {
+            m_IsKilled = true;
         }
 
         internal void Update(float i_DeltaTime)

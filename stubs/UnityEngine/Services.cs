@@ -10,7 +10,8 @@ namespace UnityEngine
     /// <summary>
     /// A fetch starts at the first frame and at ForceUpdate; about 0.5 s of real time later, when the
     /// remote-config file can be read, its values are kept and Completed(true, true, 200) is raised.
-    /// With no file nothing is raised. Get* read the last fetched values.
+    /// With no file the fetch fails: Completed(false, false, 0), and the last values stay. Get* read
+    /// the last fetched values.
     /// </summary>
     public static class RemoteSettings
     {
@@ -43,7 +44,10 @@ namespace UnityEngine
                 return;
             s_FetchDue = -1;
             if (!StandIns.RemoteConfigServer.TryFetch(out Dictionary<string, string> values))
+            {
+                Completed?.Invoke(false, false, 0);
                 return;
+            }
             s_Values = values;
             Completed?.Invoke(true, true, 200);
         }

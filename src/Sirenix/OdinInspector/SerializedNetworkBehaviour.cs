@@ -32,10 +32,10 @@ namespace Sirenix.OdinInspector
 
 		void UnityEngine.ISerializationCallbackReceiver.OnBeforeSerialize()
 		{
-			// Odin writes the data before the hook runs, so changes made in an OnBeforeSerialize
-			// override are not included in this pass.
-			UnitySerializationUtility.SerializeUnityObject((UnityEngine.Object)this, ref this.serializationData);
+			// The hook runs first, so changes made in an OnBeforeSerialize override are written in
+			// this pass.
 			this.OnBeforeSerialize();
+			UnitySerializationUtility.SerializeUnityObject((UnityEngine.Object)this, ref this.serializationData);
 		}
 
 		protected virtual void OnAfterDeserialize()
