@@ -74,17 +74,18 @@ namespace Tests
             using TestGame t = new TestGame();
             EventSpy l_Spy = EventSpy.Add();
             ExtendedButton l_Input = GameHost.Main.InputButton;
-            l_Input.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            UnityEngine.EventSystems.PointerEventData l_Pointer = new UnityEngine.EventSystems.PointerEventData(null);
+            l_Input.OnPointerDown(l_Pointer);
             EngineHost.RunSeconds(1);
-            l_Input.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+            l_Input.OnPointerUp(l_Pointer);
             EngineHost.RunSeconds(0.5f);
             Assert.Equal(new[] { "Press" }, l_Spy.Only("Press", "Click"));
 
             for (int i = 0; i < 2; i++)
             {
-                l_Input.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+                l_Input.OnPointerDown(l_Pointer);
                 EngineHost.RunSeconds(0.1f);
-                l_Input.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+                l_Input.OnPointerUp(l_Pointer);
                 EngineHost.RunSeconds(0.5f);
             }
             Assert.Equal(new[] { "Press", "Click", "Click" }, l_Spy.Only("Press", "Click"));
