@@ -9,7 +9,7 @@ using static LorvaTor.Utils;
 /// <summary>
 /// Negative execution order makes this run before scripts that use the default order of 0.
 /// </summary>
-[ExecutionOrder(-1700)]
+[ExecutionOrder(Constants.ExecutionOrder_AnalyticsManager)]
 public class AnalyticsManager : AnalyticsManagerBase
 {
     public string AppsFlyerKey;

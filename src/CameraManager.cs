@@ -70,9 +70,9 @@ public class CameraManager : LifeCycleAttacher, IFixedUpdateEvents, ICoreLoopEve
 
     protected override int GetExecutionOrder()
     {
-        // Negative order so this runs before components with the default order, so camera data set
-        // by others is already initialised.
-        return -10;
+        // Runs after listeners at the default order (-250), so camera data set by others is
+        // already initialised.
+        return Constants.ExecutionOrder_CameraManager;
     }
 
     #endregion

@@ -6,7 +6,7 @@ using UnityEngine;
 /// Overriding GameSceneManagerBase functions
 /// Executes first in Game scene
 /// </summary>
-[ExecutionOrder(-1)]
+[ExecutionOrder(Constants.ExecutionOrder_GameSceneManager)]
 public class GameSceneManager : GameSceneManagerBase
 {
     

@@ -70,7 +70,7 @@ public class HUDRefs : LifeCycleAttacher, IInitializationEvents
     {
         // A low execution order so this runs early and HUDManager has its refs before its own
         // awake.
-        return -400;
+        return Constants.ExecutionOrder_Refs;
     }
 
     [Button]

@@ -29,7 +29,7 @@ namespace LorvaTor
         /// </summary>
         protected override int GetExecutionOrder()
         {
-            return -1800;
+            return Constants.ExecutionOrder_AdsMediationManager;
         }
 
         protected virtual void OnAdsMediationInitialized()

@@ -11,7 +11,7 @@ namespace LorvaTor
     {
         protected override int GetExecutionOrder()
         {
-            return -2999;
+            return Constants.ExecutionOrder_InputBehaviour;
         }
 
         public void OnMouseDown()
@@ -112,7 +112,7 @@ namespace LorvaTor
         /// </summary>
         protected override int GetExecutionOrder()
         {
-            return -3000;
+            return Constants.ExecutionOrder_InputManager;
         }
 
         public void OnInit_AppLaunch()

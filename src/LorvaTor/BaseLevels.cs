@@ -42,7 +42,7 @@ namespace LorvaTor
         [TitleAttribute("Level Data")]
         [ReadOnly]
         [ShowInInspector]
-        protected LevelData m_LevelData = new LevelData("Unset");
+        protected LevelData m_LevelData = new LevelData(k_DefaultNoLevelSet);
 
         [System.Obsolete]
         [ReadOnly]
@@ -51,7 +51,7 @@ namespace LorvaTor
         const string k_DefaultNoLevelSet = "Unset";
         protected override int GetExecutionOrder()
         {
-            return -2600;
+            return Constants.ExecutionOrder_LevelManager;
         }
 
         [ReadOnly]

@@ -23,7 +23,7 @@ namespace LorvaTor
         
         #region execution order
 
-        protected override int GetExecutionOrder() { return -2800; }
+        protected override int GetExecutionOrder() { return Constants.ExecutionOrder_GameManager; }
 
         #endregion
         

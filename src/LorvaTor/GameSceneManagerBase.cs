@@ -11,7 +11,7 @@ namespace LorvaTor
     /// <summary>.
     /// MainScene is Additive
     /// </summary>
-    [ExecutionOrder(-1)]
+    [ExecutionOrder(Constants.ExecutionOrder_GameSceneManager)]
     public abstract class GameSceneManagerBase : LifeCycleAttacher, ISceneEvents
     {
         public bool IsSceneDebuggingEnabled;
@@ -23,7 +23,7 @@ namespace LorvaTor
          
         protected override int GetExecutionOrder()
         {
-            return -1;
+            return Constants.ExecutionOrder_GameSceneManager;
         }
         //=====================
         private void Start()

@@ -21,7 +21,7 @@ namespace LorvaTor
         /// </summary>
         protected override int GetExecutionOrder()
         {
-            return -2000;
+            return Constants.ExecutionOrder_HUDManager;
         }
 
         /// <summary>

@@ -7,12 +7,12 @@ namespace LorvaTor
     /// Registration order comes from GetExecutionOrder, not from this attribute; lower values run
     /// first.
     /// </summary>
-    [ExecutionOrder(-7000)]
+    [ExecutionOrder(Constants.ExecutionOrder_LifeCycleAttacher)]
     public abstract class LifeCycleAttacher : SerializedMonoBehaviour
     {
         protected virtual int GetExecutionOrder()
         {
-            return -250;
+            return Constants.ExecutionOrder_NotImportant;
         }
 
 

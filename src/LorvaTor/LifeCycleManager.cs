@@ -10,7 +10,7 @@ namespace LorvaTor
 	/// Runs early in the frame (order -8000) so the lists exist before other components register in
 	/// their own Awake.
 	/// </summary>
-	[ExecutionOrder(-8000)]
+	[ExecutionOrder(Constants.ExecutionOrder_LifeCycleManager)]
   public class LifeCycleManager : Singleton<LifeCycleManager>,IGameLoopEvents,ILevelEvents,IMenuEvents,IStorageEvents,ISocialEvents,IRemoteSettingsEvents,IMouseInputEvents,IKeyboardInputEvents,IAdsEvents,IIAPEvents,ICoreLoopEvents,IInitializationEvents,ISceneEvents,IUpdateEvents,IFixedUpdateEvents
   {
     [ReadOnly][ShowInInspector]

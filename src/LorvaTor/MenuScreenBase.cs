@@ -61,7 +61,7 @@ namespace LorvaTor
 
         private Image[] m_CanvasGroupChildImages;
 
-        protected override int GetExecutionOrder() => -2099;
+        protected override int GetExecutionOrder() => Constants.ExecutionOrder_MenuScreen;
 
         /// <summary>
         /// This is true for any alpha above zero, including mid-fade. A missing CanvasGroup gives

@@ -54,7 +54,7 @@ namespace LorvaTor
 		/// </summary>
 		[ReadOnly, ShowInInspector] private bool m_IsAvailable = true;
 
-		protected override int GetExecutionOrder() => -2098;
+		protected override int GetExecutionOrder() => Constants.ExecutionOrder_MessageBox;
 
 		protected override void SetRefs()
 		{

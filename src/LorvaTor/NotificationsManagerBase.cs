@@ -12,7 +12,7 @@ namespace LorvaTor
         private bool m_IsInit;
         private NotificationPlatform NotificationPlatform;
 
-        protected override int GetExecutionOrder() => -500;
+        protected override int GetExecutionOrder() => Constants.ExecutionOrder_NotificationsManager;
 
         public virtual void Init()
         {

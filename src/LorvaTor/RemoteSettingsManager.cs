@@ -8,9 +8,9 @@ using DG.Tweening;
 namespace LorvaTor
 { 
     /// <summary>
-    /// Must match GetExecutionOrder below; both use -1900.
+    /// Must match GetExecutionOrder below; both use Constants.ExecutionOrder_RemoteSettingsManager.
     /// </summary>
-    [ExecutionOrder(-1900)]
+    [ExecutionOrder(Constants.ExecutionOrder_RemoteSettingsManager)]
     [RequireComponent(typeof(DoOnMainThread))]
     public class RemoteSettingsManager : LifeCycleAttacher, IRemoteSettingsEvents, IInitializationEvents
     {
@@ -49,7 +49,7 @@ namespace LorvaTor
 
         protected override int GetExecutionOrder()
         {
-            return -1900;
+            return Constants.ExecutionOrder_RemoteSettingsManager;
         }
 
         [PropertyOrder(-1)]

@@ -11,7 +11,7 @@ namespace LorvaTor
     {
         protected override int GetExecutionOrder()
         {
-            return -2400;
+            return Constants.ExecutionOrder_SocialManager;
         }
         //Login
         #region 1. Login

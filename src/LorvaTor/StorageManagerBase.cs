@@ -20,7 +20,7 @@ namespace LorvaTor
 		/// </summary>
 		private int m_DataValueChangedWaitFrames = 2;
 
-		protected override int GetExecutionOrder() => -3000;
+		protected override int GetExecutionOrder() => Constants.ExecutionOrder_StorageManager;
 
 		private StorageData m_StorageData;
 

@@ -19,7 +19,7 @@ namespace LorvaTor
         protected bool m_IsRestore = true;
         protected override int GetExecutionOrder()
         {
-            return -1600;
+            return Constants.ExecutionOrder_iAPManager;
         }
 
 
