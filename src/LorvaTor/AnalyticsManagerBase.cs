@@ -51,7 +51,7 @@ namespace LorvaTor
 
                 Debug.LogFormat("{0}-{1}: Firebase initialized", name, nameof(InitAnalyticServices));
                 OnFirebaseInitializedEvent.InvokeSafe();
-                FirebaseAnalytics.LogEvent(k_AppLaunch, nameof(StorageData.GameLaunch), (long)StorageManager.StorageData.GameLaunch);
+                FirebaseAnalytics.LogEvent(k_AppLaunch, nameof(StorageData.GameLaunch), StorageManager.StorageData.GameLaunch);
             });
         }
         #endregion
@@ -76,7 +76,7 @@ namespace LorvaTor
 
             if (i_NumericValue != 0)
             {
-                l_Parameters.Add(new Parameter("value", (long)i_NumericValue));
+                l_Parameters.Add(new Parameter("value", i_NumericValue));
             }
 
             FirebaseAnalytics.LogEvent(i_EventName, l_Parameters.ToArray());

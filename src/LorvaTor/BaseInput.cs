@@ -271,7 +271,7 @@ namespace LorvaTor
 
                         m_IsPressing = false;
 
-                        m_MouseDownPos = m_MouseLastPos = (Vector2)Input.mousePosition;
+                        m_MouseDownPos = m_MouseLastPos = Input.mousePosition;
                     }
                 }
             }
@@ -306,7 +306,7 @@ namespace LorvaTor
 
             MouseState = eMouseState.Down;
 
-            m_MouseDownPos = m_MouseLastPos = (Vector2)Input.mousePosition;
+            m_MouseDownPos = m_MouseLastPos = Input.mousePosition;
 
             // The timer is only restarted on the first down, so a second down keeps timing the
             // double-click window.

@@ -58,8 +58,7 @@ namespace LorvaTor
             var color32 = (Color32) color;
             // Packs RGB as 0xRRGGBB and drops alpha. For example, (255, 128, 0) gives 0xFF8000 =
             // 16744448.
-            int value = color32.r * 0x10000 + color32.g * 0x100 + color32.b;
-            return value;
+            return color32.r * 0x10000 + color32.g * 0x100 + color32.b;
         }
 
         private string GetSmallIconName(NotificationIcon icon)

@@ -26,7 +26,7 @@ namespace Sirenix.OdinInspector
 		{
 			// Odin restores the fields first, so an override of OnAfterDeserialize sees the loaded
 			// values.
-			UnitySerializationUtility.DeserializeUnityObject((UnityEngine.Object)this, ref this.serializationData);
+			UnitySerializationUtility.DeserializeUnityObject(this, ref this.serializationData);
 			this.OnAfterDeserialize();
 		}
 
@@ -35,7 +35,7 @@ namespace Sirenix.OdinInspector
 			// The hook runs first, so changes made in an OnBeforeSerialize override are written in
 			// this pass.
 			this.OnBeforeSerialize();
-			UnitySerializationUtility.SerializeUnityObject((UnityEngine.Object)this, ref this.serializationData);
+			UnitySerializationUtility.SerializeUnityObject(this, ref this.serializationData);
 		}
 
 		protected virtual void OnAfterDeserialize()
