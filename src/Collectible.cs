@@ -43,7 +43,7 @@ public abstract class Collectible : LifeCycleAttacher
             PickUp(other);
     }
 
-    public virtual void PickUp(Collider i_car)
+    public virtual void PickUp(Collider i_BallCollider)
     {
         SetVisibility(false);
         Particles.Play();

@@ -9,7 +9,7 @@ public class Collectible_Diamond : Collectible
     /// <summary>
     /// Does not call the base, so any later change to the base pickup must also be made here.
     /// </summary>
-    public override void PickUp(Collider i_car)
+    public override void PickUp(Collider i_BallCollider)
     {
         PlaySound();
 

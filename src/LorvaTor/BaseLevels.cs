@@ -18,9 +18,9 @@ namespace LorvaTor
             Name = i_Name;
         }
 
-        public LevelDataBase(int i_Name)
+        public LevelDataBase(int i_LevelId)
         {
-            Name = i_Name.ToString();
+            Name = i_LevelId.ToString();
         }
 
         public void SetLevelId(int i_LevelId)
