@@ -402,8 +402,8 @@ public class CameraManager : LifeCycleAttacher, IFixedUpdateEvents, ICoreLoopEve
 
     public void SetLastData()
     {
-        // CameraData is copied by assignment here; whether later edits to CurrCameraData reach
-        // this saved value depends on whether CameraData is a class or a struct.
+        // CameraData is a struct, so this keeps a copy that later edits to CurrCameraData leave
+        // alone.
         LastCameraData = CurrCameraData;
     }
 

@@ -105,8 +105,8 @@ namespace LorvaTor
                     IronSourceEvents.onInterstitialAdReadyEvent += showInterstitialOnLaunch;
                 }
 
-                // Banner and first interstitial load wait 1.5 seconds after init, presumably to
-                // let the SDK finish starting; the method name string must match LateStart.
+                // Banner and first interstitial load wait 1.5 seconds after init; the method name
+                // string must match LateStart.
                 Invoke("LateStart", 1.5f);
             }
             else
