@@ -1,4 +1,4 @@
-// The rules of play the jobs rest on: input, shots and continues, fields, field elements, the
+// The rules of play the game rests on: input, shots and continues, fields, field elements, the
 // camera and storage.
 using System.IO;
 using Example;

@@ -1,4 +1,4 @@
-// Jobs 19–21: the editor tools on GameSettings, ManagerLocal<T> and the library pieces, each
+// The editor tools on GameSettings, ManagerLocal<T> and the library pieces, each
 // started by a short call as its user would make it.
 using System;
 using System.Collections.Generic;
@@ -39,7 +39,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job19_EditorToolsReadAndWriteTheManifestAndOpenTheStore()
+        public void EditorToolsReadAndWriteTheManifestAndOpenTheStore()
         {
             string l_Dir = Path.Combine(Path.GetTempPath(), "golf-manifest-" + Guid.NewGuid().ToString("N"));
             string l_Manifest = Path.Combine(l_Dir, Constants.k_AndroidManifestPath);
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job20_ManagerLocalAnswersTheRegisteredAssetElseNullAndAnError()
+        public void ManagerLocalAnswersTheRegisteredAssetElseNullAndAnError()
         {
             Assert.Null(ManagerLocal<GameManagerLocal>.Instance);
             Assert.True(m_Log.Has("ManagerLocal: GameManagerLocal instance is NULL"));
@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job21_GenericVariableCallsBackOnEverySetAndResetsToItsDefault()
+        public void GenericVariableCallsBackOnEverySetAndResetsToItsDefault()
         {
             FlagVariable l_Flag = ScriptableObject.CreateInstance<FlagVariable>();
             Assert.True(l_Flag.Value);

@@ -1,4 +1,4 @@
-// One short test per job of the game (JOBS.md 1–18), played through the example's host.
+// One short test for each thing the game does, played through the example's host.
 using System.IO;
 using System.Linq;
 using Example;
@@ -9,10 +9,10 @@ using static Tests.TestGame;
 
 namespace Tests
 {
-    public class GameJobsTests
+    public class GamePlayTests
     {
         [Fact]
-        public void Job01_StartIsIdleOnField1WithAllShotsShown()
+        public void StartIsIdleOnField1WithAllShotsShown()
         {
             using TestGame t = new TestGame();
             Assert.True(LifeCycleManager.Instance.IsInit);
@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_PullBackShowsDotsThenShootsForward()
+        public void PullBackShowsDotsThenShootsForward()
         {
             using TestGame t = new TestGame();
             ExtendedButton l_Input = GameHost.Main.InputButton;
@@ -54,7 +54,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03_StoppedShotIsCountedAndNextShotAimsFromTheBall()
+        public void StoppedShotIsCountedAndNextShotAimsFromTheBall()
         {
             using TestGame t = new TestGame();
             Shoot(0, -60);
@@ -71,7 +71,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_HoleWinsTheFieldAndSwitchesToTheNext()
+        public void HoleWinsTheFieldAndSwitchesToTheNext()
         {
             using TestGame t = new TestGame();
             Shoot(0, -200);
@@ -87,7 +87,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05_OutOfShotsOffersAContinueThenEndsTheGame()
+        public void OutOfShotsOffersAContinueThenEndsTheGame()
         {
             using TestGame t = new TestGame();
             for (int i = 0; i < 3; i++)
@@ -108,7 +108,7 @@ namespace Tests
         }
     
         [Fact]
-        public void Job06_DiamondIsPickedUpCountedAndShownOnTheHUD()
+        public void DiamondIsPickedUpCountedAndShownOnTheHUD()
         {
             using TestGame t = new TestGame();
             Collectible_Diamond l_Diamond = GameHost.Main.Fields["Field 1 Straight"].GetComponentInChildren<Collectible_Diamond>();
@@ -123,7 +123,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07_CameraFollowsTheBallAndTheCameraButtonSwitchesTheOverheadViewHidingTheTutorial()
+        public void CameraFollowsTheBallAndTheCameraButtonSwitchesTheOverheadViewHidingTheTutorial()
         {
             using TestGame t = new TestGame();
             Data.NeverShowDiamondScreen = true;
@@ -153,7 +153,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_FieldElementsActOnTheBallAndDecorationsMove()
+        public void FieldElementsActOnTheBallAndDecorationsMove()
         {
             using TestGame t = new TestGame();
             UnityEngine.UI.Text l_TapText = GameHost.Bootstrap.Screens["Screen_Welcome"].transform.FindDeepChild<UnityEngine.UI.Text>("Tap Text");
@@ -207,7 +207,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09_KeysRestartWinStepFieldsUseUpShotsAndQuit()
+        public void KeysRestartWinStepFieldsUseUpShotsAndQuit()
         {
             using TestGame t = new TestGame();
             StepField(KeyCode.E);
@@ -242,7 +242,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job10_SavedDataIsReadAtTheNextStartAndLaunchesCounted()
+        public void SavedDataIsReadAtTheNextStartAndLaunchesCounted()
         {
             using TestGame t = new TestGame();
             Data.Diamonds = 7;
@@ -257,7 +257,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_RemoteConfigFileReplacesTheDefaults()
+        public void RemoteConfigFileReplacesTheDefaults()
         {
             using TestGame t = new TestGame(new { LevelsOrder = "1,2,4,3", IsDebugMenuEnabled = false, InputType = "Curved", InterstitialGameOverCounter = 2 });
             t.WaitForRemote();
@@ -273,7 +273,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12_MediationStartsAfterTheFirstFirebaseUpdateThenShowsAds()
+        public void MediationStartsAfterTheFirstFirebaseUpdateThenShowsAds()
         {
             using TestGame t = new TestGame(new { IsAdsDebugEnabled = true });
             t.WaitForRemote();
@@ -309,7 +309,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13_RemoveAdsButtonReportsUnpaidAndStoresABoughtRemoval()
+        public void RemoveAdsButtonReportsUnpaidAndStoresABoughtRemoval()
         {
             using TestGame t = new TestGame();
             EngineHost.RunSeconds(7);
@@ -332,7 +332,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job14_ClaimedGiftRestartsTheTimerAndSchedulesThreeNotifications()
+        public void ClaimedGiftRestartsTheTimerAndSchedulesThreeNotifications()
         {
             using TestGame t = new TestGame();
             EngineHost.RunFrame();
@@ -351,7 +351,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job15_LevelEventsReachAnalyticsAndAppsFlyerEveryFifthLevel()
+        public void LevelEventsReachAnalyticsAndAppsFlyerEveryFifthLevel()
         {
             using TestGame t = new TestGame();
             Data.CurrentLevel = 4;
@@ -368,7 +368,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job16_ScreensAnimateOpenAndClosedWithTheirEventsInOrder()
+        public void ScreensAnimateOpenAndClosedWithTheirEventsInOrder()
         {
             using TestGame t = new TestGame();
             EventSpy l_Spy = EventSpy.Add();
@@ -389,7 +389,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job17_DebugButtonShowsItsMethodAndToggleFPSAddsThenRemovesFps()
+        public void DebugButtonShowsItsMethodAndToggleFPSAddsThenRemovesFps()
         {
             using TestGame t = new TestGame();
             GameHost.Tap("Debug Button");
@@ -405,7 +405,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job18_MediatorReloadsTheMainSceneAndTheProjectMediatorTheBootstrap()
+        public void MediatorReloadsTheMainSceneAndTheProjectMediatorTheBootstrap()
         {
             using TestGame t = new TestGame();
             MainObjects l_Main = GameHost.Main;
