@@ -47,9 +47,9 @@ namespace Tests
         {
             using TestGame t = new TestGame();
             List<string> l_Journal = new List<string>();
-            EventSpy a = EventSpy.Add(-250, "A", l_Journal);
+            EventSpy.Add(-250, "A", l_Journal);
             EventSpy b = EventSpy.Add(-250, "B", l_Journal);
-            EventSpy c = EventSpy.Add(-250, "C", l_Journal);
+            EventSpy.Add(-250, "C", l_Journal);
             EventSpy.Add(-5000, "First", l_Journal);
 
             LifeCycleManager.Instance.OnGame_Pause();

@@ -138,12 +138,12 @@ namespace Tests
             EventSpy l_Spy = EventSpy.Add();
             int l_Fired = 0;
             iAPManager.OnRemoveAdsPurchased += () => l_Fired++;
-            IAPButton l_Store = GameHost.Bootstrap.RemoveAdsIAPButton;
+            IAPButton l_RemoveAdsButton = GameHost.Bootstrap.RemoveAdsIAPButton;
 
-            l_Store.PurchaseProduct();
+            l_RemoveAdsButton.PurchaseProduct();
             EngineHost.RunFrame();
             StoreStandIn.MarkBought(iAPManager.k_NoAdsId);
-            l_Store.PurchaseProduct();
+            l_RemoveAdsButton.PurchaseProduct();
             EngineHost.RunFrame();
             Assert.True(Data.RemoveAds);
 
