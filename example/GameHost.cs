@@ -1,4 +1,4 @@
-// The start's host: sets up what the Unity player would (save folder, layers, resources, remote
+// The console host: sets up what the Unity player would (save folder, layers, resources, remote
 // config), loads the bootstrap scene, runs frames and plays the commands of standard input.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
-// The start's scenes: the bootstrap scene and the main scene built in code, with the components,
-// children, names and inspector values that the game's scene files would hold.
+// The console host's scenes: the bootstrap scene and the main scene built in code, with the
+// components, children, names and inspector values that the game's scene files would hold.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -1,5 +1,5 @@
-// The start's entry point: reads the options, starts the game and plays the commands of standard
-// input, one a line, until the input ends or the game quits.
+// The console host's entry point: reads the options, starts the game and plays the commands of
+// standard input, one a line, until the input ends or the game quits.
 using System;
 using UnityEngine;
 
