@@ -620,8 +620,7 @@ namespace Example
             for (int i = 0; i < 4; i++)
             {
                 GameObject l_Piece = Obj("Piece " + (i + 1), l_Wall.transform, new Vector3(-0.36f + 0.24f * i, 0.02f, 0));
-                Rigidbody l_PieceBody = l_Piece.AddComponent<Rigidbody>();
-                l_PieceBody.isKinematic = true;
+                l_Piece.AddComponent<Rigidbody>().isKinematic = true;
                 Box(l_Piece, Vector3.zero, new Vector3(0.22f, 0.24f, 0.08f), false);
             }
 

@@ -689,7 +689,7 @@ namespace UnityEngine
             s_LoadedScenes.Add(scene);
             if (op.Mode == LoadSceneMode.Single || s_ActiveScene == null || !s_ActiveScene.IsLoaded)
                 s_ActiveScene = scene;
-            SceneData previousTarget = s_BuildScene;
+            SceneData previousBuildScene = s_BuildScene;
             s_BuildScene = scene;
             s_Building = true;
             try
@@ -703,7 +703,7 @@ namespace UnityEngine
             finally
             {
                 s_Building = false;
-                s_BuildScene = previousTarget;
+                s_BuildScene = previousBuildScene;
             }
             scene.IsLoaded = true;
             List<MonoBehaviour> held = s_Held;
